@@ -206,7 +206,7 @@ namespace UnityEngine
         {
             pendingScene = null;
             foreach (GameObject go in live.ToArray())
-                if (!go.kept && go.transform.parent == null) DestroyNow(go);
+                if (!go.destroyed && !go.kept && go.transform.parent == null) DestroyNow(go);
             scene = name;
             Print("[scene] " + name);
             int first = live.Count;
@@ -303,7 +303,7 @@ namespace UnityEngine
 
         static bool Serializable(Type t)
             => t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsArray
-               || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || t.IsSerializable;
+               || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || t.IsDefined(typeof(SerializableAttribute), false);
 
         static object Remap(object value, Dictionary<Object, Object> map)
         {
