@@ -340,7 +340,7 @@ public class GachaManager : MonoBehaviour
                 {
                     mergeStar += "★";
                 }
-                MergeCardStarText.GetComponent<Text>().text = star;
+                MergeCardStarText.GetComponent<Text>().text = mergeStar;
                 MergeCardNameText.GetComponent<Text>().text = mergePlayerModel.charName;
                 MergeCardDetailText.GetComponent<Text>().text = mergePlayerModel.detail;
                 MergeLife.GetComponent<Text>().text = mergePlayerModel.life.ToString();
@@ -364,7 +364,7 @@ public class GachaManager : MonoBehaviour
                 }
 
                 Sprite[] mergeImageArray = Resources.LoadAll<Sprite>("Sprites/" + mergePlayerModel.spriteName.Substring(0, mergePlayerModel.spriteName.LastIndexOf('_')));
-                MergeCharImage.GetComponent<Image>().sprite = System.Array.Find(imageArray, (sprite) => sprite.name.Equals(mergePlayerModel.spriteName));
+                MergeCharImage.GetComponent<Image>().sprite = System.Array.Find(mergeImageArray, (sprite) => sprite.name.Equals(mergePlayerModel.spriteName));
 
                 if (mergePlayerModel.rare == 1)
                 {
@@ -1247,7 +1247,7 @@ public class GachaManager : MonoBehaviour
                     }
                     // The card face switches to the owned card's values so the improvement can be
                     // shown as old → new.
-                    starText.GetComponent<Text>().text = star;
+                    starText.GetComponent<Text>().text = mergeStar;
                     nameText.GetComponent<Text>().text = mergePlayerModel.charName;
                     detailText.GetComponent<Text>().text = mergePlayerModel.detail;
                     lifeTextValObject.GetComponent<Text>().text = mergePlayerModel.life.ToString();

@@ -778,10 +778,10 @@ public class Player2 : MonoBehaviour
         // death animation play.
         GetComponent<Rigidbody2D>().simulated = false;
         //攻撃以下処理をfalse
-        this.animator.SetBool("PlayerUp", false);
-        this.animator.SetBool("PlayerRight", false);
-        this.animator.SetBool("PlayerLeft", false);
-        this.animator.SetBool("PlayerDown", false);
+        this.animator.SetBool("WorkUp", false);
+        this.animator.SetBool("WorkRight", false);
+        this.animator.SetBool("WorkLeft", false);
+        this.animator.SetBool("WorkDown", false);
 
 
         //体力が0以下ならやられモーション
