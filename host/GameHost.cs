@@ -70,15 +70,18 @@ namespace Host
 
         public static GameObject Find(string name) => Active().FirstOrDefault(g => g.name == name);
 
-        /// <summary>Calls the public method on the scene's component that has it, as a wired button.</summary>
+        /// <summary>Calls the public method on the scene's component that has it, as a wired button;
+        /// "Class.Method" picks the component when two have the method.</summary>
         void Press(string method, string arg)
         {
+            string type = method.Contains('.') ? method.Split('.')[0] : null;
+            method = method.Split('.').Last();
             IEnumerable<MonoBehaviour> scripts = Engine.behaviours.ToArray().Where(b => b && b.gameObject.activeInHierarchy)
                 .Concat(Engine.behaviours.ToArray().Where(b => b));
             foreach (MonoBehaviour script in scripts)
             {
                 MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
-                if (m == null || m.DeclaringType.Assembly != script.GetType().Assembly) continue;
+                if (m == null || m.DeclaringType.Assembly != script.GetType().Assembly || (type != null && script.GetType().Name != type)) continue;
                 object[] args = m.GetParameters().Select(p =>
                     p.ParameterType == typeof(int) ? int.Parse(arg) :
                     p.ParameterType == typeof(string) ? (object)arg :
