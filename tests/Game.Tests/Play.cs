@@ -48,6 +48,7 @@ namespace Game.Tests
 
         public string Scene => Host.Scene;
         public string Printed => Out.ToString();
+        public static System.Collections.Generic.List<string> Errors => UnityEngine.Engine.errors;
         public int Coin => PlayerPrefs.GetInt("coin", 100);
         public bool Saved(string key) => ES2.Exists(key);
         public T Load<T>(string key) => ES2.Load<T>(key);
