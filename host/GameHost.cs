@@ -33,11 +33,21 @@ namespace Host
 
         public string Scene => Engine.scene;
 
-        public void Start(string scene) => Engine.LoadNow(scene);
+        /// <summary>Builds the scene and runs its first frame, so it is up when the next command comes.</summary>
+        public void Start(string scene)
+        {
+            Engine.LoadNow(scene);
+            Engine.Step();
+        }
 
         public void Frames(int count)
         {
-            for (int i = 0; i < count; i++) Engine.Step();
+            for (int i = 0; i < count; i++)
+            {
+                string scene = Engine.scene;
+                Engine.Step();
+                if (Engine.scene != scene) Engine.Step();
+            }
         }
 
         /// <summary>Runs one command, then a frame; false after quit.</summary>

@@ -31,7 +31,6 @@ namespace Game.Tests
         public Play Start(string scene)
         {
             Host.Start(scene);
-            Host.Frames(1);
             return this;
         }
 

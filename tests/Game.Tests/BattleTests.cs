@@ -1,0 +1,163 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Story battles fought to their end, commands, pause and surrender, and the rules the
+    /// battle rests on.</summary>
+    public class BattleTests
+    {
+        internal static MainManager Main => Play.Script<MainManager>();
+
+        /// <summary>A saved game past the tutorial, at the battle select scene.</summary>
+        internal static Play Ready(bool devMode = false)
+        {
+            Play play = new Play().NewGame();
+            SystemModel system = play.Load<SystemModel>("SystemData");
+            system.clearTutorialNo = 4;
+            play.Save(system, "SystemData");
+            PlayerPrefs.SetInt("DevMode", devMode ? 1 : 0);
+            return play.Start("BattleSelectScene");
+        }
+
+        /// <summary>Starts the battle and runs it until one side is wiped out (at most the given seconds).</summary>
+        internal static Play Fight(Play play, int seconds = 180)
+        {
+            play.Do("press PushBattleStart", "wait 2", "click");
+            for (int i = 0; i < seconds && !Main.isGameClear; i++) play.Do("wait 1");
+            Assert.True(Main.isGameClear, "the battle did not end");
+            return play.Do("wait 3");
+        }
+
+        [Fact]
+        public void AWonStoryBattlePaysCoinsAndExperienceAndUnlocksTheNextChapter()
+        {
+            Play play = Ready(devMode: true).Do("press PushStory 2", "press PushSkipButton", "wait 1");
+            Assert.Equal(("BattleScene", 2), (play.Scene, MainManager.StageNo));
+            Fight(play);
+            Assert.True(Play.Shown("winText"));
+            Assert.Equal(500 + GetCoin.CoinNum(2, 0, 1), play.Coin);
+            PlayerParamModel leader = play.Load<PlayerParamModel>("playerData");
+            Assert.True(leader.level > 1 || leader.exp > 0);
+            Assert.Equal("2", play.Load<SystemModel>("SystemData").clearStory);
+            int left = GameObject.FindGameObjectsWithTag("Player").Count(g => g.GetComponent<Player2>() != null && !g.GetComponent<Player2>().isControl);
+            Assert.Equal(left, play.Load<GetPlayerList>("getPlayerList").getPlayerList[0].num);
+            Assert.Equal(left, play.Load<SelectedPlayerList>("selectedPlayerList").unit1SelectedPlayerList[0].num);
+            play.Do("press PushBackButton");
+            Assert.Equal("BattleSelectScene", play.Scene);
+            Assert.True(Play.Find("StoryButton3") != null);
+        }
+
+        [Fact]
+        public void SurrenderLosesAndGoesBackToTeamEdit()
+        {
+            Play play = Ready().Do("press PushStory 3", "press PushSkipButton", "wait 1", "press PushBattleStart", "wait 2");
+            play.Do("press PushMenuButton");
+            Assert.True(Play.Shown("MenuDialog"));
+            play.Do("press PushKousanButton", "wait 3");
+            Assert.True(Main.isGameClear);
+            Assert.False(Play.Shown("winText"));
+            Assert.Equal(0f, Play.Find("loseText").transform.localPosition.y);
+            Assert.Contains("[ad] native ad plays", play.Printed);
+            Assert.Equal("0", play.Load<SystemModel>("SystemData").clearStory);
+            play.Do("press PushBackButton");
+            Assert.Equal("TeamEditScene", play.Scene);
+        }
+
+        [Fact]
+        public void CommandsSpeedPauseAndResume()
+        {
+            Play play = Ready().Do("press PushStory 2", "press PushSkipButton", "wait 1");
+            play.Do("press PushMenuButton");
+            Assert.False(Play.Shown("MenuDialog"));
+            play.Do("press PushBattleStart", "wait 2", "press PushBackCommand");
+            Assert.Equal(2, Main.commandNo);
+            play.Do("press PushFormationCommand");
+            Assert.Equal(3, Main.commandNo);
+            play.Do("press PushGoCommand");
+            Assert.Equal(1, Main.commandNo);
+            play.Do("press PushPlaySpeed");
+            Assert.Equal(2f, Time.timeScale);
+            play.Do("press PushMenuButton", "press PushPlaySpeed");
+            Assert.Equal(0f, Time.timeScale);
+            play.Do("press PushRestartButton");
+            Assert.Equal(2f, Time.timeScale);
+            play.Do("press PushPlaySpeed");
+            Assert.Equal(1f, Time.timeScale);
+        }
+    
+        static T[] Units<T>() where T : Component
+            => Engine.live.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(u => u != null).ToArray();
+
+        static Player2 Member => Units<Player2>().First(p => !p.isControl);
+
+        [Fact]
+        public void DamageIsAttackLessDefenceAtLeastOneWithTheTypeEdge()
+        {
+            Ready().Do("press PushStory 2", "press PushSkipButton", "wait 1");
+            Player2 attacker = Member;
+            Enemy enemy = Units<Enemy>().First(e => e.readerFlg == 0);
+            enemy.life = 100;
+            enemy.def = 20;
+            attacker.atk = 10;
+            attacker.charType = 1;
+            enemy.charType = 1;
+            enemy.hit(attacker.gameObject);
+            Assert.Equal(92f, enemy.life);
+            enemy.charType = 2;
+            enemy.hit(attacker.gameObject);
+            Assert.Equal(83f, enemy.life);
+            attacker.atk = 1;
+            enemy.hit(attacker.gameObject);
+            Assert.Equal(82f, enemy.life);
+        }
+
+        [Fact]
+        public void ALeadersDeathWeakensItsSide()
+        {
+            Play play = Ready().Do("press PushStory 3", "press PushSkipButton", "wait 1", "press PushBattleStart", "wait 2");
+            Enemy soldier = Units<Enemy>().First(e => e.readerFlg == 0);
+            soldier.atk = 30;
+            soldier.def = 9;
+            Enemy leader = Units<Enemy>().Single(e => e.readerFlg == 1);
+            leader.life = 1;
+            Player2 attacker = Member;
+            attacker.atk = 1000;
+            leader.hit(attacker.gameObject);
+            play.Do("wait 0.1");
+            Assert.Equal((20, 6), (soldier.atk, soldier.def));
+            Assert.True(Play.Shown("EnemyReaderImage2"));
+            Assert.Equal("Untagged", leader.tag);
+
+            Player2 ours = Member;
+            ours.atk = 12;
+            Player2 myLeader = Main.mainPlayerObject.GetComponent<Player2>();
+            myLeader.life = 1;
+            myLeader.hit(soldier.gameObject);
+            Assert.Equal(8, ours.atk);
+            Assert.True(Play.Shown("PlayerStatusDownImage"));
+        }
+
+        [Fact]
+        public void ALevelUpRaisesTheStatsAndKeepsTheExperienceNotYetSpent()
+        {
+            Play play = Ready();
+            PlayerParamModel saved = play.Load<PlayerParamModel>("playerData");
+            saved.exp = 20;
+            play.Save(saved, "playerData");
+            play.Do("press PushStory 2", "press PushSkipButton", "wait 1", "press PushBattleStart", "wait 2");
+            // 130 experience for the leader: 80 of it fills level 1 (100 needed, 20 carried in).
+            Main.mainPlayerObject.GetComponent<Player2>().getExPoint = 130;
+            Player2 attacker = Member;
+            attacker.atk = 100000;
+            foreach (Enemy enemy in Units<Enemy>()) enemy.hit(attacker.gameObject);
+            play.Do("wait 5");
+            Assert.True(Play.Shown("winText"));
+            PlayerParamModel leader = play.Load<PlayerParamModel>("playerData");
+            Assert.Equal((2, 50), (leader.level, leader.exp));
+            Assert.Equal((1050f, 23f, 12f, 31f, 2.5f), (leader.life, leader.atk, leader.def, leader.speed, leader.recoveryPoint));
+            Assert.Contains("Lv：1→2", Play.Text("UpParamsText"));
+        }
+    }
+}
