@@ -248,13 +248,15 @@ namespace Host
 
         static LayerMask Mask(int layer) => new LayerMask { mask = 1 << layer };
 
-        /// <summary>A battle unit: body, collider, animator and sprite on its side's layer.</summary>
+        /// <summary>A battle unit: body, collider at its feet, animator and sprite on its side's layer.</summary>
         static GameObject Unit(string name, GameObject parent, string tag, int layer, float radius, RigidbodyType2D body = RigidbodyType2D.Dynamic)
         {
             GameObject unit = parent == null ? Prefab(name, tag) : Obj(name, parent, tag: tag);
             unit.layer = layer;
             Add<Rigidbody2D>(unit).bodyType = body;
-            Add<CircleCollider2D>(unit).radius = radius;
+            CircleCollider2D collider = Add<CircleCollider2D>(unit);
+            collider.radius = radius;
+            collider.offset = new Vector2(0f, -radius);
             Add<Animator>(unit);
             Add<SpriteRenderer>(unit);
             return unit;
@@ -281,7 +283,7 @@ namespace Host
             ballCollider.radius = 0.15f;
             ballCollider.isTrigger = true;
 
-            GameObject leader = Unit("MainPlayer", sprites, "Player", PlayerLayer, 0.25f);
+            GameObject leader = Unit("MainPlayer", sprites, "Player", PlayerLayer, 0.2f);
             leader.transform.localPosition = new Vector3(0f, -1.5f, 0f);
             Obj("LeaderPostion", leader, tag: "LeaderPostion");
             Player2 leaderUnit = Add<Player2>(leader);
@@ -289,7 +291,7 @@ namespace Host
             leaderUnit.layerMask = Mask(EnemyLayer);
             leaderUnit.fireBallPrefab = fireBall;
 
-            GameObject member = Unit("TeamMember", null, "Player", PlayerLayer, 0.25f);
+            GameObject member = Unit("TeamMember", null, "Player", PlayerLayer, 0.2f);
             Player2 memberUnit = Add<Player2>(member);
             memberUnit.layerMask = Mask(EnemyLayer);
             memberUnit.fireBallPrefab = fireBall;
@@ -300,7 +302,7 @@ namespace Host
             bigUnit.layerMask = Mask(EnemyLayer);
             bigUnit.egg = bigUnit.hamuEgg = bigUnit.usagiEgg = bigUnit.goriraEgg = bigUnit.kumaEgg = bigUnit.dragonEgg = Sprites(2);
 
-            GameObject enemyMember = Unit("EnemyMember", null, "Enemy", EnemyLayer, 0.25f);
+            GameObject enemyMember = Unit("EnemyMember", null, "Enemy", EnemyLayer, 0.2f);
             Enemy enemyUnit = Add<Enemy>(enemyMember);
             enemyUnit.layerMask = Mask(PlayerLayer);
             enemyUnit.fireBallPrefab = fireBall;

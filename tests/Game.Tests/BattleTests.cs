@@ -21,10 +21,11 @@ namespace Game.Tests
             return play.Start("BattleSelectScene");
         }
 
-        /// <summary>Starts the battle and runs it until one side is wiped out (at most the given seconds).</summary>
+        /// <summary>Starts the battle with the leader on autopilot and runs it until one side is wiped
+        /// out (at most the given seconds).</summary>
         internal static Play Fight(Play play, int seconds = 180)
         {
-            play.Do("press PushBattleStart", "wait 2", "click");
+            play.Do("press ChangeAutoMode", "press PushBattleStart", "wait 2", "click");
             for (int i = 0; i < seconds && !Main.isGameClear; i++) play.Do("wait 1");
             Assert.True(Main.isGameClear, "the battle did not end");
             return play.Do("wait 3");
