@@ -10,7 +10,7 @@ namespace AppStore
     public static class Store
     {
         static readonly Dictionary<string, Action> handlers = new Dictionary<string, Action>();
-        static readonly HashSet<string> owned = new HashSet<string>();
+        internal static readonly HashSet<string> owned = new HashSet<string>();
 
         /// <summary>Set by a test alone; nothing in the game or the host sets it.</summary>
         internal static bool paid;

@@ -32,6 +32,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheCoinsOfAWinDependOnTheKindOfBattle()
+        {
+            new Play().NewGame();
+            Assert.Equal(100, GetCoin.CoinNum(5, 0, 1));
+            Assert.Equal(70, GetCoin.CoinNum(8888, 0, 7));
+            Assert.Equal(500, GetCoin.CoinNum(8888, 0, 60));
+            Assert.Equal(50, GetCoin.CoinNum(9999, 2, 30));
+            Assert.Equal(0, GetCoin.CoinNum(0, 0, 1));
+        }
+
+        [Fact]
         public void AWonStoryBattlePaysCoinsAndExperienceAndUnlocksTheNextChapter()
         {
             Play play = Ready(devMode: true).Do("press PushStory 2", "press PushSkipButton", "wait 1");

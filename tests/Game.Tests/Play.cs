@@ -26,6 +26,7 @@ namespace Game.Tests
             Store = store ?? Path.Combine(Dir, "store.json");
             Host = new GameHost(Path.Combine(Dir, "save"), Store, Out);
             AppStore.Store.paid = false;
+            AppStore.Store.owned.Clear();
             UnityEngine.Random.seed = 1;
         }
 
