@@ -251,10 +251,10 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject clone = CopyTree(source, map);
             clone.name = source.name + "(Clone)";
-            clone.transform.parentTransform = null;
-            if (position.HasValue) clone.transform.local = position.Value;
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
+            clone.transform.parentTransform = null;
+            if (position.HasValue) clone.transform.local = position.Value;
             if (!building) Wake(clone);
             return clone;
         }

@@ -171,5 +171,43 @@ namespace Game.Tests
             Assert.Equal((1050f, 23f, 12f, 31f, 2.5f), (leader.life, leader.atk, leader.def, leader.speed, leader.recoveryPoint));
             Assert.Contains("Lv：1→2", Play.Text("UpParamsText"));
         }
+    
+        [Fact]
+        public void AFireBallStrikesTheFirstUnitOfTheOtherSideWithItsCastersAttack()
+        {
+            Play play = Ready().Do("press PushStory 2", "press PushSkipButton", "press PushBattleStart", "wait 2");
+            Main.isGameClear = true;
+            Player2 caster = Member;
+            caster.atk = 50;
+            caster.charType = 2;
+            Enemy enemy = Units<Enemy>().First(e => e.readerFlg == 0);
+            enemy.def = 0;
+            enemy.charType = 3;
+            enemy.life = 1000;
+            // Away from the other units, so that nothing else is in the way.
+            caster.transform.position = new Vector3(40f, 40f, 0f);
+            enemy.transform.position = new Vector3(42f, 41f, 0f);
+
+            FireBall Cast(bool isPlayer, Vector3 from)
+            {
+                GameObject ball = Object.Instantiate(caster.fireBallPrefab, from, Quaternion.identity);
+                FireBall fireBall = ball.GetComponent<FireBall>();
+                fireBall.tagetPoint = enemy.transform.position - new Vector3(0f, 0.2f, 0f);
+                fireBall.targetObject = enemy.gameObject;
+                fireBall.parentGameObject = caster.gameObject;
+                fireBall.isPlayer = isPlayer;
+                return fireBall;
+            }
+
+            // A shot of the enemy side flies through its own units.
+            FireBall own = Cast(false, new Vector3(44f, 42f, 0f));
+            play.Do("wait 1.5");
+            Assert.False(own);
+            Assert.Equal(1000f, enemy.life);
+            FireBall shot = Cast(true, caster.transform.position);
+            play.Do("wait 1.5");
+            Assert.False(shot);
+            Assert.Equal(940f, enemy.life);
+        }
     }
 }
