@@ -532,10 +532,10 @@ public class GachaManager : MonoBehaviour
                 }
 
                 // For bornCount, lower is also better, and it only changes for charType 3. For
-                // example, owned 10 gives 9, unless that is below getMaxBornCount.
+                // example, owned 9 and drawn 10 give 8, unless that is below getMaxBornCount.
                 if (newPlayerModel.charType == 3)
                 {
-                    if (mergePlayerModel.bornCount > newPlayerModel.bornCount)
+                    if (mergePlayerModel.bornCount < newPlayerModel.bornCount)
                     {
                         newPlayerModel.bornCount = mergePlayerModel.bornCount;
                     }
@@ -1381,7 +1381,7 @@ public class GachaManager : MonoBehaviour
 
                     if (rNewPlayerModel.charType == 3)
                     {
-                        if (mergePlayerModel.bornCount > rNewPlayerModel.bornCount)
+                        if (mergePlayerModel.bornCount < rNewPlayerModel.bornCount)
                         {
                             rNewPlayerModel.bornCount = mergePlayerModel.bornCount;
                         }

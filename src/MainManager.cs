@@ -2040,7 +2040,7 @@ public class MainManager : MonoBehaviour
     /// 50 steps of 0.02 seconds each, about one second of real time. Each level-up starts a fresh
     /// run with the leftover experience and an empty bar, then breaks out of this run. For example,
     /// getExp 100, nowExp 20 and baseExp 50 give steps of 2; at i = 30 totalExp reaches 50, the
-    /// level rises, and a new run starts with the 100 - 30 = 70 experience not yet spent, from 0.
+    /// level rises, and a new run starts with the 20 + 100 - 50 = 70 experience past the level, from 0.
     /// </summary>
     IEnumerator GetExp(int getExp,int nowExp)
     {
@@ -2135,9 +2135,8 @@ public class MainManager : MonoBehaviour
                 }
                 ShowParamUps();
 
-                // The leftover is the part of getExp not yet spent; the nowExp carried in is not
-                // taken from it.
-                StartCoroutine(GetExp(getExp - (int)i, 0));
+                // The leftover is all the experience held, less what the level took.
+                StartCoroutine(GetExp(nowExp + getExp - baseExp, 0));
                 break;
             }
         }

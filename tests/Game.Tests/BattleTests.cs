@@ -152,15 +152,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ALevelUpRaisesTheStatsAndKeepsTheExperienceNotYetSpent()
+        public void ALevelUpRaisesTheStatsAndKeepsTheExperiencePastTheLevel()
         {
             Play play = Ready();
             PlayerParamModel saved = play.Load<PlayerParamModel>("playerData");
-            saved.exp = 20;
+            saved.exp = 10;
             play.Save(saved, "playerData");
             play.Do("press PushStory 2", "press PushSkipButton", "wait 1", "press PushBattleStart", "wait 2");
-            // 130 experience for the leader: 80 of it fills level 1 (100 needed, 20 carried in).
-            Main.mainPlayerObject.GetComponent<Player2>().getExPoint = 130;
+            // 140 experience for the leader, with 10 carried in: level 1 takes 100, and the bar's
+            // step of 2.8 passes it at 102.4. The 50 past the level is kept.
+            Main.mainPlayerObject.GetComponent<Player2>().getExPoint = 140;
             Player2 attacker = Member;
             attacker.atk = 100000;
             foreach (Enemy enemy in Units<Enemy>()) enemy.hit(attacker.gameObject);

@@ -13,6 +13,7 @@ namespace Game.Tests
         // Seeds of UnityEngine.Random for one draw: the starter again (a merge), or a new card.
         const int StarterSeed = 1;
         const int NewCardSeed = 16;
+        const int EggCardSeed = 4;
 
         static Play Gacha(bool tutorialDone = true)
         {
@@ -62,6 +63,18 @@ namespace Game.Tests
             Assert.Equal("★", Play.Text("MergeCardStarText"));
             Assert.EndsWith("(Max)", Play.Text("MergeAtk"));
             Assert.Equal(new[] { "3" }, play.LoadList<string>("GetCharNo"));
+        }
+
+        [Fact]
+        public void EachMergeOfAnEggCardLowersItsHatchTimeByOne()
+        {
+            Play play = Gacha();
+            foreach (int hatchTime in new[] { 10, 9, 8 })
+            {
+                UnityEngine.Random.seed = EggCardSeed;
+                play.Do("press PushGachaStart", "wait 20");
+                Assert.Equal(hatchTime, play.Load<GetPlayerList>("getPlayerList").getPlayerList.Single(c => c.charType == 3).bornCount);
+            }
         }
 
         [Fact]
