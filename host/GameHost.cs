@@ -6,6 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 
 namespace Host
 {
@@ -61,6 +62,10 @@ namespace Host
                 case "press": Press(arg, words.Length > 2 ? words[2] : null); break;
                 case "tap": Tap(arg, words.Length > 2 ? float.Parse(words[2]) : 0f); break;
                 case "type": Type(arg, words.Length > 2 ? words[2] : string.Empty); break;
+                case "stick":
+                    CrossPlatformInputManager.axes["Horizontal"] = float.Parse(arg);
+                    CrossPlatformInputManager.axes["Vertical"] = float.Parse(words[2]);
+                    break;
                 case "key": Input.escapeUp = arg == "Escape"; break;
                 case "click": Input.mouseDown = Input.mouseHeld = true; break;
                 case "wait": Frames((int)Math.Round(float.Parse(arg) * 30)); return true;
@@ -81,7 +86,8 @@ namespace Host
         public static GameObject Find(string name) => Active().FirstOrDefault(g => g.name == name);
 
         /// <summary>Calls the public method on the scene's component that has it, as a wired button;
-        /// "Class.Method" picks the component when two have the method.</summary>
+        /// "Class.Method" picks the component when two have the method. A method whose buttons are all
+        /// hidden or not interactable, or that only the app store calls, is refused.</summary>
         void Press(string method, string arg)
         {
             string type = method.Contains('.') ? method.Split('.')[0] : null;
@@ -92,6 +98,18 @@ namespace Host
             {
                 MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
                 if (m == null || m.DeclaringType.Assembly != script.GetType().Assembly || (type != null && script.GetType().Name != type)) continue;
+                string key = script.GetType().Name + "." + method;
+                if (SceneBuilder.storeOnly.Contains(key))
+                {
+                    Engine.Print("[host] only the app store calls " + key + ", after a paid purchase or a restore");
+                    return;
+                }
+                if (SceneBuilder.buttons.TryGetValue(key, out List<GameObject> buttons)
+                    && !buttons.Any(b => b && b.activeInHierarchy && b.GetComponent<Button>().interactable))
+                {
+                    Engine.Print("[host] " + buttons[0].name + " can't be pressed now");
+                    return;
+                }
                 object[] args = m.GetParameters().Select(p =>
                     p.ParameterType == typeof(int) ? int.Parse(arg) :
                     p.ParameterType == typeof(string) ? (object)arg :

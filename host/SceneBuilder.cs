@@ -16,6 +16,30 @@ namespace Host
         /// share one object.</summary>
         internal static readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
 
+        /// <summary>The buttons whose onClick calls each method ("Class.Method"), as in the Unity scene.</summary>
+        internal static readonly Dictionary<string, List<GameObject>> buttons = new Dictionary<string, List<GameObject>>();
+
+        /// <summary>The methods ("Class.Method") that only the app store calls, after a paid purchase or a restore.</summary>
+        internal static readonly HashSet<string> storeOnly = new HashSet<string>();
+
+        internal static void OnClick(GameObject button, string method)
+        {
+            if (!buttons.TryGetValue(method, out List<GameObject> list)) buttons[method] = list = new List<GameObject>();
+            list.Add(button);
+        }
+
+        /// <summary>What the app store calls after a paid purchase of the product: the purchase's
+        /// receipt goes where the shop reads it, then the handler runs.</summary>
+        internal static void StoreCalls(string product, string method, Action handler)
+        {
+            storeOnly.Add(method);
+            AppStore.Store.Wire(product, receipt =>
+            {
+                PlayerPrefs.SetString("receipt", receipt);
+                handler();
+            });
+        }
+
         internal static GameObject Obj(string name, GameObject parent = null, bool active = true, string tag = "Untagged", float x = 0f, float y = 0f)
         {
             GameObject go = new GameObject(name, parent != null && parent.isAsset) { tag = tag, activeSelf = active };
@@ -84,6 +108,8 @@ namespace Host
         internal static void Common()
         {
             named.Clear();
+            buttons.Clear();
+            storeOnly.Clear();
             SoundManager sound = Add<SoundManager>(Obj("SoundManager", tag: "SoundManager"));
             sound.BGM = new AudioClip[18];
             sound.SE = new AudioClip[43];

@@ -78,6 +78,7 @@ namespace Host
             home.tipsBorad = Prefab("TipsBoard");
             Ui("TipsText", home.tipsBorad);
             home.tv = named["TV"];
+            OnClick(home.tv, "HomeManager.TapAdReward");
             Wire(home, "TutrialImage", "TutrialImage2", "TapText");
             Menu();
             AdRewardManager reward = Script<AdRewardManager>("AdRewardManager");
@@ -110,6 +111,9 @@ namespace Host
             Wire(gacha, "TutrialImage", "teamEditButton", "reStartButton", "shareButton", "MessageArea", "MergePanel",
                 "MergeParticle", "MergeParticle2", "ShopDellDialog", "ShopSlotDialog", "MaxCardNumDialog", "AlertShareDialog");
             gacha.freeGachaButton.GetComponent<Button>().interactable = false;
+            OnClick(gacha.startButton, "GachaManager.PushGachaStart");
+            OnClick(gacha.renzokuGachaButton, "GachaManager.PushRenzokuGachaStart");
+            OnClick(gacha.freeGachaButton, "GachaManager.PushFreeGachaStart");
         }
 
         /// <summary>The batch draw's card: its parts are found by name under "GachaRenzokuCard".</summary>
@@ -199,11 +203,11 @@ namespace Host
             Wire(shop, "ItemShopArea", "BuyComplateDialog", "NoAdBuyedButton", "BuyItemConfirmDialog", "BuyItemComplateDialog",
                 "Slot4BuyedButton", "Slot5BuyedButton", "Slot5BuyButton", "CardAddMaxButton");
             // What the app store calls after a paid purchase of each product, with its price.
-            AppStore.Store.Wire("coin1000", () => shop.PushCoin1000Kakin(shop.Buy1000CoinText.GetComponent<Text>()));
-            AppStore.Store.Wire("coin5000", () => shop.PushCoin5000Kakin(shop.Buy5000CoinText.GetComponent<Text>()));
-            AppStore.Store.Wire("coin10000", () => shop.PushCoin10000Kakin(shop.Buy10000CoinText.GetComponent<Text>()));
-            AppStore.Store.Wire("noad", () => shop.PushNoAdKakin(shop.BuyNoAdText.GetComponent<Text>()));
-            AppStore.Store.Wire("restore", restore.PushNoAdKakin);
+            StoreCalls("coin1000", "ShopManager.PushCoin1000Kakin", () => shop.PushCoin1000Kakin(shop.Buy1000CoinText.GetComponent<Text>()));
+            StoreCalls("coin5000", "ShopManager.PushCoin5000Kakin", () => shop.PushCoin5000Kakin(shop.Buy5000CoinText.GetComponent<Text>()));
+            StoreCalls("coin10000", "ShopManager.PushCoin10000Kakin", () => shop.PushCoin10000Kakin(shop.Buy10000CoinText.GetComponent<Text>()));
+            StoreCalls("noad", "ShopManager.PushNoAdKakin", () => shop.PushNoAdKakin(shop.BuyNoAdText.GetComponent<Text>()));
+            StoreCalls("restore", "IAPRestoreButton.PushNoAdKakin", restore.PushNoAdKakin);
         }
 
         static void BattleSelect()
@@ -223,6 +227,7 @@ namespace Host
             select.StoryButtons = Many("StoryButton", 22, null, false);
             select.unit3CharSlots = Many("Unit3CharSlot", 5);
             Wire(select, "PanelObject", "FrendsSelectArea", "endressBattleArea");
+            OnClick(select.ChangeButton, "BattleSelectManager.FrendReloadButton");
         }
 
         static void SelectChars(GameObject panel)
@@ -268,6 +273,7 @@ namespace Host
             GameObject sprites = Obj("Sprites");
             Add<BattleSEManager>(Obj("BattleSEManager"));
             foreach (string name in new[] { "ShareButton", "ReMemberButton", "AutoButton", "PlaySpeedButton", "BackButton" }) Ui(name);
+            OnClick(named["ReMemberButton"], "MainManager.PushReMemberButton");
             GameObject coinGetArea = Ui("CoinGetArea", active: false);
             Add<AdfurikunMovieRewardUtility>(Obj("AdfurikunMovieRewardUtility"));
             Add<AdfurikunMovieInterstitialUtility>(Obj("AdfurikunMovieInterstitialUtility"));

@@ -236,6 +236,7 @@ namespace UnityEngine
             Time.delta = 0f;
             Input.EndFrame();
             Physics2D.touching.Clear();
+            UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.axes.Clear();
         }
 
         /// <summary>Instantiate: a deep copy of an object with its children and components. References

@@ -78,12 +78,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CommandsSpeedPauseAndResume()
+        public void CommandsTheJoystickSpeedPauseAndResume()
         {
             Play play = Ready().Do("press PushStory 2", "press PushSkipButton", "wait 1");
             play.Do("press PushMenuButton");
             Assert.False(Play.Shown("MenuDialog"));
-            play.Do("press PushBattleStart", "wait 2", "press PushBackCommand");
+            play.Do("press PushBattleStart", "wait 2");
+            Vector3 from = Main.mainPlayerObject.transform.position;
+            play.Do("stick 1 0", "wait 0.5", "stick 0 0");
+            Vector3 to = Main.mainPlayerObject.transform.position;
+            Assert.True(to.x > from.x + 0.5f, $"the leader went from {from} to {to}");
+            play.Do("press PushBackCommand");
             Assert.Equal(2, Main.commandNo);
             play.Do("press PushFormationCommand");
             Assert.Equal(3, Main.commandNo);

@@ -72,7 +72,7 @@ namespace Game.Tests
             foreach (int hatchTime in new[] { 10, 9, 8 })
             {
                 UnityEngine.Random.seed = EggCardSeed;
-                play.Do("press PushGachaStart", "wait 20");
+                play.Start("GachaScene").Do("press PushGachaStart", "wait 20");
                 Assert.Equal(hatchTime, play.Load<GetPlayerList>("getPlayerList").getPlayerList.Single(c => c.charType == 3).bornCount);
             }
         }
@@ -96,8 +96,9 @@ namespace Game.Tests
             Assert.Equal(500, play.Coin);
             Assert.Equal(5, Draws(play));
             Assert.Equal(DateTime.Now.ToString("yyyy/MM/dd"), play.Load<SystemModel>("SystemData").lastFreeCardDelDate);
-            play.Start("GachaScene");
-            Assert.False(Play.Find("freeGachaButton").GetComponent<Button>().interactable);
+            play.Start("GachaScene").Do("press PushFreeGachaStart", "wait 12");
+            Assert.Contains("[host] freeGachaButton can't be pressed now", play.Printed);
+            Assert.Equal(5, Draws(play));
         }
 
         [Fact]

@@ -48,8 +48,9 @@ namespace Game.Tests
         [Fact]
         public void TheStoreRefusesAnUnpaidPurchase()
         {
-            Play play = Shop(500).Do("buy coin1000", "buy noad");
+            Play play = Shop(500).Do("buy coin1000", "buy noad", "press PushCoin1000Kakin Buy1000CoinText");
             Assert.Contains("[store] coin1000: not paid, no purchase made", play.Printed);
+            Assert.Contains("[host] only the app store calls ShopManager.PushCoin1000Kakin", play.Printed);
             Assert.Equal(500, play.Coin);
             Assert.Equal(0, PlayerPrefs.GetInt("noAdFlg", 0));
             Assert.False(Play.Shown("BuyComplateDialog"));
@@ -67,6 +68,7 @@ namespace Game.Tests
             JsonNode receipt = JsonNode.Parse(File.ReadAllText(play.Store))["ReceiptData"][0];
             Assert.Equal(("Alice", "デルコイン1000枚", "¥120"), ((string)receipt["charName"], (string)receipt["itemName"], (string)receipt["itemPrice"]));
             Assert.Equal(play.Load<string>("NCMBPlayerDataObjId"), (string)receipt["playerId"]);
+            Assert.Equal("coin1000", (string)JsonNode.Parse((string)receipt["receipt"])["product"]);
         }
 
         [Fact]
