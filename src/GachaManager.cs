@@ -233,8 +233,7 @@ public class GachaManager : MonoBehaviour
         freeGachaButton.SetActive(false);
         buttonBg.SetActive(false);
 
-        // A single draw needs at least 10 coins. These are spent one at a time in GachaStart, not
-        // here.
+        // A single draw needs at least 10 coins. These are spent in GachaStart, not here.
         int coin = PlayerPrefs.GetInt("coin", 100);
         if (coin < 10)
         {
@@ -618,11 +617,13 @@ public class GachaManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The cost is paid as GACHA_COIN_NUM separate 1-coin deductions, each reading the stored value
-    /// again. With 10 coins, the total cost is 10.
+    /// The cost of GACHA_COIN_NUM coins is saved at once, before the first yield, so leaving
+    /// mid-animation still pays it; each coin of the animation then counts the display down by 1.
     /// </summary>
     private IEnumerator GachaStart()
     {
+        int coin = PlayerPrefs.GetInt("coin", 100);
+        PlayerPrefs.SetInt("coin", coin - GACHA_COIN_NUM);
         for (int i = 0; i < GACHA_COIN_NUM; i++)
         {
             GameObject obj = (GameObject)Instantiate(CoinPrefab, Coin.transform.position, Quaternion.identity);
@@ -634,9 +635,7 @@ public class GachaManager : MonoBehaviour
             seq.Play();
 
             //Coinの枚数を減らす
-            int coin = PlayerPrefs.GetInt("coin", 100);
-            CoinNum.GetComponent<Text>().text = (coin - 1).ToString();
-            PlayerPrefs.SetInt("coin", coin - 1);
+            CoinNum.GetComponent<Text>().text = (coin - i - 1).ToString();
 
             // 0.1 s per coin gives about 1 s for 10 coins at normal time scale. These waits are
             // scaled, so a skip shortens them.
@@ -867,8 +866,10 @@ public class GachaManager : MonoBehaviour
 
             // Brings the merged card back to the centre at display size, and the drawn card is
             // hidden.
+            seq = DOTween.Sequence();
             seq.Join(MergeCard.transform.DOScale(new Vector3(2.8f, 2.8f, 1), 0.3f));
             seq.Join(MergeCard.transform.DOMove(new Vector3(0, 1.5f, 0f), 1.0f, false));
+            seq.Play();
             Card.SetActive(false);
             yield return new WaitForSeconds(1.0f);
             MenuArea.SetActive(true);
@@ -891,6 +892,9 @@ public class GachaManager : MonoBehaviour
             reStartButton.SetActive(true);
             shareButton.SetActive(true);
         }
+        // Puts the time scale back to normal after any skip, and ends skip handling in Update.
+        Time.timeScale = 1;
+        gachaStart = false;
     }
 
     /// <summary>
@@ -906,7 +910,7 @@ public class GachaManager : MonoBehaviour
 
     /// <summary>
     /// A tap sets the global time scale to 20, which speeds up all scaled waits and tweens. In this
-    /// class, it is put back to 1 only at the end of RenzokuCardDel.
+    /// class, it is put back to 1 at the end of CardMerge and of RenzokuCardDel.
     /// </summary>
     public void PushSkip()
     {

@@ -52,6 +52,8 @@ public class RenzokuGachaCard : MonoBehaviour
 
     //3秒のクールタイム
     private static float time;
+    // The frame in which time last advanced: it is shared, so it advances once a frame, not once a card.
+    private static int timeFrame;
 
     public bool isKakudai;
 
@@ -64,7 +66,11 @@ public class RenzokuGachaCard : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        time += Time.deltaTime;
+        if (timeFrame != Time.frameCount)
+        {
+            timeFrame = Time.frameCount;
+            time += Time.deltaTime;
+        }
     }
 
     public void PushRenzokuGachaCard()

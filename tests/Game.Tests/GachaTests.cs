@@ -36,14 +36,22 @@ namespace Game.Tests
         {
             Play play = Gacha(tutorialDone: false);
             UnityEngine.Random.seed = NewCardSeed;
-            play.Do("press PushGachaStart", "wait 10");
+            play.Do("press PushGachaStart", "click", "wait 10");
             Assert.Equal(490, play.Coin);
+            Assert.Equal(1f, Time.timeScale);
             List<PlayerParamModel> cards = play.Load<GetPlayerList>("getPlayerList").getPlayerList;
             Assert.Equal(new[] { 3, 4 }, cards.Select(c => c.uniquId).OrderBy(i => i));
             Assert.Equal(new[] { "3", "4" }, play.LoadList<string>("GetCharNo"));
             Assert.Equal("剣士", Play.Text("CardNameText"));
             Assert.Equal(2, play.Load<SystemModel>("SystemData").clearTutorialNo);
             Assert.True(Play.Shown("teamEditButton"));
+        }
+
+        [Fact]
+        public void TheBackKeyInTheMiddleOfADrawStillTakesTheTenCoins()
+        {
+            Play play = Gacha().Do("press PushGachaStart", "click", "key Escape");
+            Assert.Equal(("HomeScene", 490), (play.Scene, play.Coin));
         }
 
         [Fact]
