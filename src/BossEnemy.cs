@@ -109,7 +109,8 @@ public class BossEnemy : MonoBehaviour {
 			}
 			move = true;
 		}
-		if (move) {
+		// Once life is gone, the boss waits for Destory without acting or regenerating.
+		if (move && life > 0) {
 			isTarget = true; // 敵は常に探知される
 			delayCount = delayCount + Time.deltaTime;
 			magicDelayCount = magicDelayCount + Time.deltaTime;

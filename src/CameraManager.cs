@@ -17,7 +17,8 @@ public class CameraManager : MonoBehaviour {
 	void Update () {
 		if (mainManager.GetComponent<MainManager>().isPlay) {
 			// 敵見失ったらほかの敵を発見する。
-			if (null == target || (target.GetComponent<Player2>() != null && target.GetComponent<Player2>().isDead)) {
+			// tmpTarget is held only while a glide runs, so one glide starts at a time.
+			if (null == tmpTarget && (null == target || (target.GetComponent<Player2>() != null && target.GetComponent<Player2>().isDead))) {
 				// 敵探す
 				GameObject target2 = serchTag (gameObject, "Player"); //ターゲットキャラ
 				if (target2 == null) {
@@ -33,11 +34,12 @@ public class CameraManager : MonoBehaviour {
 	// カメラの動きに合わせるように
 	private void changeTarget() {
 		target = tmpTarget;
+		tmpTarget = null;
 	}
 	// Updateの後に呼ばれるメソッド 移動はこっちのメソッドで実行
 	void LateUpdate () {
 		if (mainManager.GetComponent<MainManager>().isPlay) {
-			if (null != target) {
+			if (null != target && null == tmpTarget) {
 				// Keeps the camera one unit below the target at z -10 so the sprites stay in view.
 				transform.position = new Vector3(target.transform.position.x, target.transform.position.y-1, -10);
 			}

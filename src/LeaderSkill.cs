@@ -166,7 +166,8 @@ public class LeaderSkill{
         }
         else if (level == 15)
         {
-            return "ＨＰ１０％アップ";
+            // Recovery unlocks at the same level, so both are returned.
+            return "ＨＰ１０％アップ・回復１０％アップ";
         }
 
         if (level == 50)

@@ -1216,7 +1216,7 @@ public class MainManager : MonoBehaviour
     void MakeTeamLoad(PlayerParamModel mainPlayer, List<PlayerParamModel> teamPlayerList, bool isOwn)
     {
         //リーダースキル発動中
-        Dictionary<string, float> leaderSkill = LeaderSkill.getLeaderSkill(playerData.level);
+        Dictionary<string, float> leaderSkill = LeaderSkill.getLeaderSkill(mainPlayer.level);
         float skillAtk = leaderSkill["atk"];
         float skillDef = leaderSkill["def"];
         float skillHp = leaderSkill["hp"];
@@ -2038,7 +2038,7 @@ public class MainManager : MonoBehaviour
     /// <summary>
     /// Animates the experience bar and applies level-ups. upExp is getExp / 50, so the bar fills in
     /// 50 steps of 0.02 seconds each, about one second of real time. Each level-up starts a fresh
-    /// run with the leftover experience and an empty bar, then breaks out of this run. For example,
+    /// run with the leftover experience and an empty bar, then ends this run. For example,
     /// getExp 100, nowExp 20 and baseExp 50 give steps of 2; at i = 30 totalExp reaches 50, the
     /// level rises, and a new run starts with the 20 + 100 - 50 = 70 experience past the level, from 0.
     /// </summary>
@@ -2137,7 +2137,7 @@ public class MainManager : MonoBehaviour
 
                 // The leftover is all the experience held, less what the level took.
                 StartCoroutine(GetExp(nowExp + getExp - baseExp, 0));
-                break;
+                yield break;
             }
         }
 

@@ -101,9 +101,13 @@ public class Player2 : MonoBehaviour
 
         if (this.MainManager.isPlay)
         {
-            // Set again every frame while playing; Destory clears it only once the object is
-            // inactive.
-            isTarget = true;
+            // Set again every frame while playing, and cleared once the unit dies: a dead unit
+            // waiting for Destory neither acts, regenerates nor draws foes.
+            isTarget = !isDead;
+            if (isDead)
+            {
+                return;
+            }
             delayCount += Time.deltaTime;
             this.knockBackTime -= Time.deltaTime;
             this.recoveryCount -= Time.deltaTime;

@@ -104,7 +104,7 @@ namespace Game.Tests
             Assert.Equal(1f, Time.timeScale);
         }
     
-        static T[] Units<T>() where T : Component
+        internal static T[] Units<T>() where T : Component
             => Engine.live.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(u => u != null).ToArray();
 
         static Player2 Member => Units<Player2>().First(p => !p.isControl);
@@ -154,6 +154,26 @@ namespace Game.Tests
             myLeader.hit(soldier.gameObject);
             Assert.Equal(8, ours.atk);
             Assert.True(Play.Shown("PlayerStatusDownImage"));
+        }
+
+        [Fact]
+        public void ADeadUnitStopsActingAndTheCameraGlidesToALivingOne()
+        {
+            Play play = Ready().Do("press PushStory 2", "press PushSkipButton", "press PushBattleStart", "wait 3");
+            CameraManager camera = Play.Script<CameraManager>();
+            Player2 followed = camera.target.GetComponent<Player2>();
+            Enemy enemy = Units<Enemy>().First();
+            enemy.atk = 100000;
+            followed.hit(enemy.gameObject);
+            // Mid-glide, the camera has left the dead unit; then it follows the nearest living one.
+            play.Do("wait 0.1");
+            Assert.False(followed.isTarget);
+            Assert.NotEqual(followed.transform.position.x, camera.transform.position.x);
+            play.Do("wait 0.5");
+            Transform next = camera.target.transform;
+            Assert.False(camera.target.GetComponent<Player2>().isDead);
+            // Within a frame's walk: the unit moves on after the camera's LateUpdate.
+            Assert.InRange(Vector3.Distance(new Vector3(next.position.x, next.position.y - 1, -10f), camera.transform.position), 0f, 0.2f);
         }
 
         [Fact]

@@ -27,6 +27,7 @@ namespace Game.Tests
             Play alice = PlayerWithUnitThree("Alice", bea.Store);
             PlayerParamModel leader = alice.Load<PlayerParamModel>("playerData");
             leader.atk = 1000;
+            leader.level = 15;
             alice.Save(leader, "playerData");
 
             alice.Start("BattleSelectScene").Do("press PushFrendBattleButton");
@@ -39,6 +40,8 @@ namespace Game.Tests
             Assert.Equal("Bea", Play.Text("FreadBattleStartText"));
             alice.Do("press FrendBattleOKButton");
             Assert.Equal((9999, 0), (MainManager.StageNo, MainManager.frendNo));
+            // Bea's leader keeps her 1000 HP: the skill of her level 1, not of Alice's level 15 (HP +10%).
+            Assert.Equal(1000f, BattleTests.Units<Enemy>().Single(e => e.readerFlg == 1).maxLife);
             BattleTests.Fight(alice);
             Assert.Equal(550, alice.Coin);
             Assert.Equal("LOSE!! Lv.1 Bea", Play.Text("winTaijinFrendPlayerName"));
