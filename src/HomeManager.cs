@@ -359,6 +359,7 @@ public class HomeManager : MonoBehaviour
             hpUpTextObj.GetComponent<Text>().DOFade(0f, 0.3f);
 
             yield return new WaitForSeconds(0.3f);  //0.3秒待つ
+            Destroy(hpUpTextObj);
 
             //パラメータ変更
             PlayerParamModel playerData = ES2.Load<PlayerParamModel>("playerData");

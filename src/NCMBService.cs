@@ -172,7 +172,12 @@ public class NCMBService
 
 
         int limit = 0;
-        string objectId = ES2.Load<string>("NCMBPlayerDataObjId");
+        // A player whose row was never saved has no id yet, and no row to leave out.
+        string objectId = string.Empty;
+        if (ES2.Exists("NCMBPlayerDataObjId"))
+        {
+            objectId = ES2.Load<string>("NCMBPlayerDataObjId");
+        }
 
         System.DateTime dateTime = System.DateTime.Now;
         dateTime.AddHours(-9);

@@ -242,15 +242,18 @@ public class NCMBService2
     {
         // Captured by every query callback. It counts filled panels and picks the next one.
         int setObject = 0;
-        string NCMBPlayerDataObjId = ES2.Load<string>("NCMBPlayerDataObjId");
+        string NCMBPlayerDataObjId = string.Empty;
+        if (ES2.Exists("NCMBPlayerDataObjId"))
+        {
+            NCMBPlayerDataObjId = ES2.Load<string>("NCMBPlayerDataObjId");
+        }
 
         DateTime nowDate = DateTime.Now;
         nowDate.AddHours(-9);
 
         NCMBQuery<NCMBObject> teamDataQuery = new NCMBQuery<NCMBObject>("PlayerData");
         teamDataQuery.WhereLessThanOrEqualTo("updateDate", nowDate);
-        // Leaves out the local player's own row. This needs "NCMBPlayerDataObjId" to be saved
-        // already.
+        // Leaves out the local player's own row, once "NCMBPlayerDataObjId" is saved.
         teamDataQuery.WhereNotEqualTo("objectId", NCMBPlayerDataObjId);
         //2.の検索条件をもとに クエリ を実行します。
 

@@ -644,6 +644,11 @@ public class TeamEditManager : MonoBehaviour
         PushOutTeamByUnitNo(3);
         // プロフィール再表示
         ViewTeamCard();
+        // The row drawn by the last PushOutTeamByUnitNo is cleared before it is drawn again.
+        for(int i = 0; i < SelectData.transform.childCount; i++)
+        {
+            Destroy(SelectData.transform.GetChild(i).gameObject);
+        }
         ViewSelectChar();
 
     }
@@ -691,6 +696,12 @@ public class TeamEditManager : MonoBehaviour
         }
         // 選択キャラを再度描画する
         ViewSelectChar();
+        // Emptying the versus unit is also sent to the server, as the other unit 3 edits are.
+        if(selectUnitNoVal == 3)
+        {
+            NCMBService NCMB = new NCMBService();
+            NCMB.VSPlayerSave();
+        }
         //エフェクトを動かす
         EasyTeamIn.transform.SetParent(this.gameObject.transform); 
         EasyTeamIn.transform.position = this.gameObject.transform.position;
@@ -879,6 +890,11 @@ public class TeamEditManager : MonoBehaviour
         ES2.Save(getPlayerList, "getPlayerList");
         // プロフィール再表示
         ViewTeamCard();
+        // The unit's row is cleared before it is drawn again.
+        for(int i = 0; i < SelectData.transform.childCount; i++)
+        {
+            Destroy(SelectData.transform.GetChild(i).gameObject);
+        }
         ViewSelectChar();
     }
     /// <summary>
@@ -907,8 +923,11 @@ public class TeamEditManager : MonoBehaviour
         SoundManager.Instance.PlayButton2SE();
         SystemModel systemModel = ES2.Load<SystemModel>("SystemData");
         // The first tap marks tutorial step 3 as cleared, so the intro images don't come back on
-        // the next visit.
-        systemModel.clearTutorialNo = 3;
+        // the next visit. A later step already saved is kept.
+        if(systemModel.clearTutorialNo < 3)
+        {
+            systemModel.clearTutorialNo = 3;
+        }
         ES2.Save(systemModel, "SystemData");
         // チュートリアル説明1回目
         if(tutrialTap == 0){

@@ -52,15 +52,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OfflineTheFriendListStaysEmpty()
+        public void OfflineTheFriendListStaysEmptyAndOnlineItFillsBeforeTheFirstUpload()
         {
             Play bea = PlayerWithUnitThree("Bea", null);
-            Play alice = new Play(store: bea.Store).NewGame("Alice").Start("BattleSelectScene");
+            Play alice = new Play(store: bea.Store);
             alice.Host.Online = false;
-            alice.Do("press PushFrendBattleButton");
+            alice.NewGame("Alice").Start("BattleSelectScene").Do("press PushFrendBattleButton");
             Assert.False(Play.Shown("FrendDataButton1"));
             Assert.False(Play.Find("ChangeButton").GetComponent<Button>().interactable);
             Assert.False(alice.Saved("frendDataList"));
+
+            // Alice's own row was never saved: she still gets the opponents.
+            alice.Host.Online = true;
+            alice.Do("press PushFrendBattleButton");
+            Assert.False(alice.Saved("NCMBPlayerDataObjId"));
+            Assert.True(Play.Shown("FrendDataButton1"));
         }
     }
 }

@@ -76,6 +76,9 @@ namespace Game.Tests
             JsonNode row = JsonNode.Parse(File.ReadAllText(play.Store))["PlayerDatas"][0];
             Assert.Equal(3, JsonNode.Parse((string)row["teamData1"])["uniquId"].GetValue<int>());
             Assert.Equal("", (string)row["teamData2"]);
+
+            play.Do("press PushAllOutTeam");
+            Assert.Equal("", (string)JsonNode.Parse(File.ReadAllText(play.Store))["PlayerDatas"][0]["teamData1"]);
         }
 
         [Fact]
