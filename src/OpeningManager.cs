@@ -32,6 +32,8 @@ public class OpeningManager : MonoBehaviour
         // Escキーが押されたら
         if (Input.GetKeyUp(KeyCode.Escape))
         {
+            // Skip may still be held: the title runs at normal time.
+            Time.timeScale = 1;
             SceneManager.LoadScene("TitleScene");
         }
     }

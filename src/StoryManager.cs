@@ -96,7 +96,9 @@ public class StoryManager : MonoBehaviour
 			if ((currentSentenceNum < eventDataSheet.list.Count && Input.GetMouseButtonDown (0)) || (currentSentenceNum < eventDataSheet.list.Count && autoSkipTime > 2.5f)) {
 				autoSkipTime = 0;
 				SetNextSentence ();
-			} else {
+			} else if (eventDataSheet.list.Count <= currentSentenceNum) {
+				// The sheet is used up, also when its last row was an event row.
+				eventComp = true;
 			}
 		} else if (Input.GetMouseButtonDown (0)) {
 			timeUntilDisplay = 0;
@@ -200,8 +202,7 @@ public class StoryManager : MonoBehaviour
 		lastUpdateCharCount = 0;
 		uiText.text = string.Empty;
 
-		// eventComp is only set by text rows, so a sheet ending in an event row never reaches
-		// battle through Update.
+		// A sheet ending in an event row has eventComp set by Update instead.
 		if (eventDataSheet.list.Count <= currentSentenceNum) {
 			eventComp = true;
 		}
@@ -249,9 +250,8 @@ public class StoryManager : MonoBehaviour
 		yield return new WaitForSeconds (0.3f);
 
 		GameObject charObj = GameObject.Find (objName);
-		// The target is the world position plus the offset, yet it is applied as a local position,
-		// so the two agree only when the parent has no offset.
-		charObj.transform.DOLocalMove (new Vector3(charObj.transform.position.x + float.Parse(x) , charObj.transform.position.y + float.Parse(y), charObj.transform.position.z), float.Parse(time)).SetEase(Ease.Linear);
+		// The target is the world position plus the offset, taken over the row's own move time.
+		charObj.transform.DOMove (new Vector3(charObj.transform.position.x + float.Parse(x) , charObj.transform.position.y + float.Parse(y), charObj.transform.position.z), float.Parse(moves [2].Split (':') [1])).SetEase(Ease.Linear);
 		if (transform == "-") {
 			yield return null;
 		} else {

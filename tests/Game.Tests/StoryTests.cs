@@ -11,9 +11,16 @@ namespace Game.Tests
         [Fact]
         public void WatchingAStoryScenePlaysItsLinesThenItsBattle()
         {
-            Play play = BattleTests.Ready().Do("press PushStory 5", "wait 2");
+            Play play = BattleTests.Ready().Do("press PushStory 5");
+            // Under a parent away from the origin, the first line still moves Alice up by its 0.5.
+            GameObject stage = new GameObject("StageOffset");
+            stage.transform.position = new Vector3(3f, 0f, 0f);
+            Transform alice = Play.Find("Player1").transform;
+            alice.SetParent(stage.transform, true);
+            play.Do("wait 2");
             Assert.Equal("StoryScene", play.Scene);
             Assert.Equal("第5章", Play.Text("StoryText"));
+            Assert.Equal((0f, -0.5f), (alice.position.x, alice.position.y));
             Assert.Equal("Alice", Play.Text("charNameText"));
             play.Do("click", "wait 1.5");
             Assert.Equal("Alice、第5章へ行こう。", Play.Text("StoryText"));
