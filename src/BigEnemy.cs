@@ -154,7 +154,8 @@ public class BigEnemy : MonoBehaviour
                 GetComponent<CircleCollider2D>().radius = 0.08f;
             }
 
-            if(isBorn)
+            // Once its life is gone, it waits for Destory without acting.
+            if(isBorn && life > 0)
             {
                 // Once hatched, the enemy marks itself as targetable.
                 isTarget = true;

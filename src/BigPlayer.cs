@@ -138,7 +138,8 @@ public class BigPlayer : MonoBehaviour {
 				GetComponent<CircleCollider2D>().radius = 0.08f;
 			}
 			//ここから動作
-			if(isBorn){
+			// A dead unit waits for Destory without acting.
+			if(isBorn && !isDead){
 				isTarget = true;
 				delayCount += Time.deltaTime;
 				knockBackTime -= Time.deltaTime;

@@ -92,8 +92,12 @@ public class Enemy : MonoBehaviour
             return;
         }
 
-        // Targetable from the moment it moves.
-        isTarget = true;
+        // Targetable from the moment it moves, until it dies: a dead enemy waits for Destory.
+        isTarget = !isDead;
+        if (isDead)
+        {
+            return;
+        }
         delayCount += Time.deltaTime;
         this.knockBackTime -= Time.deltaTime;
         this.recoveryCount -= Time.deltaTime;
