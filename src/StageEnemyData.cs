@@ -1821,11 +1821,11 @@ public class StageEnemyData {
         // life, atk, recoveryPoint and exp have no cap and grow linearly. At level 10 the leader
         // has life 500, atk 50, recoveryPoint 60 and exp 110. The int products wrap in C#'s
         // default unchecked context once 20 * endressLv passes int.MaxValue.
-        model.life = (int)(300 + 20 * endressLv);
-        model.atk = (int)(30 + 2 * endressLv);
-        // The (int) cast applies to a sum that is already int, so def only takes whole values. The
-        // leader's def hits the 85 cap at level 33 (20 + 66 = 86), while level 32 still gives 84.
-        float def = (int)(20 + 2 * endressLv);
+        model.life = 300 + 20 * endressLv;
+        model.atk = 30 + 2 * endressLv;
+        // The sum is an int, so def only takes whole values. The leader's def hits the 85 cap at
+        // level 33 (20 + 66 = 86), while level 32 still gives 84.
+        float def = 20 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         // 0.5f makes this float, so odd levels give halves: level 3 gives 21.5. The cap of 50 is
@@ -1839,7 +1839,7 @@ public class StageEnemyData {
         if (delay < 2) delay = 2;
         model.delay =  delay;
         // recoveryPoint rises by 5 per level with no cap, so level 20 gives 110.
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         // The leader starts at atkRange 20, twice the support groups' 10, and reaches the cap of
         // 40 at level 40.
         float atkRange = 20 + 0.5f * endressLv;
@@ -1851,7 +1851,7 @@ public class StageEnemyData {
         if (homing > 50) homing = 50;
         model.homing = homing;
         // exp is 10 per level plus 10, with no cap, so level 25 gives 260.
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Aran";
         model.bornCount = 0;
         model.knockBack = 2;
@@ -1863,16 +1863,16 @@ public class StageEnemyData {
         model.charType = 1;
         // num grows by one unit per level. Level 0 gives 10, level 140 gives 150, and higher
         // levels stay at 150.
-        int num = (int)(10 + endressLv);
+        int num = 10 + endressLv;
         if (num > 150) num = 150;
         model.num = num;
 
-        model.life = (int)(100 + 20 * endressLv);
-        model.atk = (int)(10 + 2 * endressLv);
+        model.life = 100 + 20 * endressLv;
+        model.atk = 10 + 2 * endressLv;
         // The float locals declared for the leader are reassigned for each group. Every group must
         // set def, speed, delay, atkRange and homing before assigning them, or it would pick up
         // the previous group's value.
-        def = (int)(10 + 2 * endressLv);
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -1881,7 +1881,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -1889,7 +1889,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Zonbie";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -1909,9 +1909,9 @@ public class StageEnemyData {
         model.charType = 1;
         model.num = 1;
 
-        model.life = (int)(300 + 20 * endressLv);
-        model.atk = (int)(30 + 2 * endressLv);
-        float def = (int)(20 + 2 * endressLv);
+        model.life = 300 + 20 * endressLv;
+        model.atk = 30 + 2 * endressLv;
+        float def = 20 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         float speed = 20 + 0.5f * endressLv;
@@ -1920,7 +1920,7 @@ public class StageEnemyData {
         float delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         float atkRange = 20 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -1928,7 +1928,7 @@ public class StageEnemyData {
         float homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Aran";
         model.bornCount = 0;
         model.knockBack = 2;
@@ -1938,13 +1938,13 @@ public class StageEnemyData {
         model.charType = 1;
         // 3 + endressLv capped at 30, reached at level 27. This "Enemy1" group holds at 30 while
         // the next groups keep growing to 40.
-        int num = (int)(3 + endressLv);
+        int num = 3 + endressLv;
         if (num > 30) num = 30;
         model.num = num;
 
-        model.life = (int)(100 + 20 * endressLv);
-        model.atk = (int)(20 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 100 + 20 * endressLv;
+        model.atk = 20 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -1953,7 +1953,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
 
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
@@ -1962,7 +1962,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Enemy1";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -1972,13 +1972,13 @@ public class StageEnemyData {
         model.charType = 1;
          // Starts one higher than its neighbours (4 + endressLv) and reaches the 40 cap at level
          // 36, one level before them.
-         num = (int)(4 + endressLv);
+         num = 4 + endressLv;
         if (num > 40) num = 40;
         model.num = num;
 
-        model.life = (int)(80 + 20 * endressLv);
-        model.atk = (int)(20 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 80 + 20 * endressLv;
+        model.atk = 20 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -1987,7 +1987,7 @@ public class StageEnemyData {
        delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
 
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
@@ -1996,7 +1996,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Enemy2";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2006,13 +2006,13 @@ public class StageEnemyData {
         model.charType = 1;
          // Same animator as the first support group but with a cap of 40 instead of 30, so above
          // level 27 this group outnumbers it.
-         num = (int)(3 + endressLv);
+         num = 3 + endressLv;
         if (num > 40) num = 40;
         model.num = num;
 
-        model.life = (int)(100 + 20 * endressLv);
-        model.atk = (int)(20 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 100 + 20 * endressLv;
+        model.atk = 20 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2021,7 +2021,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2029,7 +2029,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Enemy1";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2037,15 +2037,15 @@ public class StageEnemyData {
 
         model = new PlayerParamModel();
         model.charType = 2;
-        num = (int)(3 + endressLv);
+        num = 3 + endressLv;
         if (num > 40) num = 40;
         model.num = num;
 
         // This charType 2 group starts with the lowest life base (40) and a higher atk base (40)
         // than the charType 1 groups here. Level 10 gives life 240 and atk 60.
-        model.life = (int)(40 + 20 * endressLv);
-        model.atk = (int)(40 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 40 + 20 * endressLv;
+        model.atk = 40 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2056,7 +2056,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 4) delay = 4;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2064,7 +2064,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "EnemyM1";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2085,9 +2085,9 @@ public class StageEnemyData {
         model.charType = 1;
         model.num = 1;
 
-        model.life = (int)(300 + 20 * endressLv);
-        model.atk = (int)(30 + 2 * endressLv);
-        float def = (int)(20 + 2 * endressLv);
+        model.life = 300 + 20 * endressLv;
+        model.atk = 30 + 2 * endressLv;
+        float def = 20 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         float speed = 20 + 0.5f * endressLv;
@@ -2096,7 +2096,7 @@ public class StageEnemyData {
         float delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         float atkRange = 20 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2104,7 +2104,7 @@ public class StageEnemyData {
         float homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Aran";
         model.bornCount = 0;
         model.knockBack = 2;
@@ -2112,13 +2112,13 @@ public class StageEnemyData {
 
         model = new PlayerParamModel();
         model.charType = 1;
-        int num = (int)(6 + endressLv);
+        int num = 6 + endressLv;
         if (num > 100) num = 100;
         model.num = num;
 
-        model.life = (int)(100 + 20 * endressLv);
-        model.atk = (int)(20 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 100 + 20 * endressLv;
+        model.atk = 20 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2127,7 +2127,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2135,7 +2135,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Enemy7";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2146,15 +2146,15 @@ public class StageEnemyData {
         // endressLv / 4 is integer division, so num steps up only every fourth level. Levels 0 to
         // 3 give 1, levels 4 to 7 give 2, and level 10 gives 3. The 50 cap is reached at level
         // 196.
-        num = (int)(1 + endressLv/4);
+        num = 1 + endressLv/4;
         if (num > 50) num = 50;
         model.num = num;
 
         // atk base 80 is the highest among the endless support groups, shared with the two
         // charType 3 groups in Endress5.
-        model.life = (int)(200 + 20 * endressLv);
-        model.atk = (int)(80 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 200 + 20 * endressLv;
+        model.atk = 80 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2163,7 +2163,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2171,7 +2171,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Orga";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2192,9 +2192,9 @@ public class StageEnemyData {
         model.charType = 1;
         model.num = 1;
 
-        model.life = (int)(300 + 20 * endressLv);
-        model.atk = (int)(30 + 2 * endressLv);
-        float def = (int)(20 + 2 * endressLv);
+        model.life = 300 + 20 * endressLv;
+        model.atk = 30 + 2 * endressLv;
+        float def = 20 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         float speed = 20 + 0.5f * endressLv;
@@ -2203,7 +2203,7 @@ public class StageEnemyData {
         float delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         float atkRange = 20 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2211,7 +2211,7 @@ public class StageEnemyData {
         float homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Aran";
         model.bornCount = 0;
         model.knockBack = 2;
@@ -2219,13 +2219,13 @@ public class StageEnemyData {
 
         model = new PlayerParamModel();
         model.charType = 1;
-        int num = (int)(7 + endressLv);
+        int num = 7 + endressLv;
         if (num > 100) num = 100;
         model.num = num;
 
-        model.life = (int)(200 + 20 * endressLv);
-        model.atk = (int)(30 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 200 + 20 * endressLv;
+        model.atk = 30 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2234,7 +2234,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2242,7 +2242,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Enemy11";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2250,13 +2250,13 @@ public class StageEnemyData {
 
          model = new PlayerParamModel();
         model.charType = 2;
-        num = (int)(3 + endressLv);
+        num = 3 + endressLv;
         if (num > 50) num = 50;
         model.num = num;
 
-        model.life = (int)(40 + 20 * endressLv);
-        model.atk = (int)(40 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 40 + 20 * endressLv;
+        model.atk = 40 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2266,7 +2266,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 4) delay = 4;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2274,7 +2274,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "EnemyM2";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2295,9 +2295,9 @@ public class StageEnemyData {
         model.charType = 1;
         model.num = 1;
 
-        model.life = (int)(300 + 20 * endressLv);
-        model.atk = (int)(30 + 2 * endressLv);
-        float def = (int)(20 + 2 * endressLv);
+        model.life = 300 + 20 * endressLv;
+        model.atk = 30 + 2 * endressLv;
+        float def = 20 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         float speed = 20 + 0.5f * endressLv;
@@ -2306,7 +2306,7 @@ public class StageEnemyData {
         float delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         float atkRange = 20 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2314,7 +2314,7 @@ public class StageEnemyData {
         float homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Aran";
         model.bornCount = 0;
         model.knockBack = 2;
@@ -2324,14 +2324,14 @@ public class StageEnemyData {
         model.charType = 3;
         // The cap of 75 is reached at level 296 (1 + 296 / 4 = 75). Level 300 would give 76 and is
         // clamped to 75.
-        int num = (int)(1 + endressLv/4);
+        int num = 1 + endressLv/4;
         if (num > 75) num = 75;
         model.num = num;
 
         // life base 600 is the highest of any endless support group. At level 10 it gives 800.
-        model.life = (int)(600 + 20 * endressLv);
-        model.atk = (int)(80 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 600 + 20 * endressLv;
+        model.atk = 80 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2340,7 +2340,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2348,7 +2348,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Orga";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2356,13 +2356,13 @@ public class StageEnemyData {
 
         model = new PlayerParamModel();
         model.charType = 3;
-        num = (int)(1 + endressLv/4);
+        num = 1 + endressLv/4;
         if (num > 75) num = 75;
         model.num = num;
 
-        model.life = (int)(600 + 20 * endressLv);
-        model.atk = (int)(80 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 600 + 20 * endressLv;
+        model.atk = 80 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2371,7 +2371,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2379,7 +2379,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "DarkKnight";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2399,9 +2399,9 @@ public class StageEnemyData {
         model.charType = 1;
         model.num = 1;
 
-        model.life = (int)(300 + 20 * endressLv);
-        model.atk = (int)(30 + 2 * endressLv);
-        float def = (int)(20 + 2 * endressLv);
+        model.life = 300 + 20 * endressLv;
+        model.atk = 30 + 2 * endressLv;
+        float def = 20 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         float speed = 20 + 0.5f * endressLv;
@@ -2410,7 +2410,7 @@ public class StageEnemyData {
         float delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         float atkRange = 20 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2418,7 +2418,7 @@ public class StageEnemyData {
         float homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Aran";
         model.bornCount = 0;
         model.knockBack = 2;
@@ -2427,13 +2427,13 @@ public class StageEnemyData {
         model = new PlayerParamModel();
         model.charType = 2;
         // 3 + endressLv capped at 20, reached at level 17.
-        int num = (int)(3 + endressLv);
+        int num = 3 + endressLv;
         if (num > 20) num = 20;
         model.num = num;
 
-        model.life = (int)(40 + 20 * endressLv);
-        model.atk = (int)(40 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 40 + 20 * endressLv;
+        model.atk = 40 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2442,7 +2442,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 4) delay = 4;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2450,7 +2450,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "EnemyM1";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2458,13 +2458,13 @@ public class StageEnemyData {
 
          model = new PlayerParamModel();
         model.charType = 2;
-        num = (int)(3 + endressLv);
+        num = 3 + endressLv;
         if (num > 20) num = 20;
         model.num = num;
 
-        model.life = (int)(40 + 20 * endressLv);
-        model.atk = (int)(40 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 40 + 20 * endressLv;
+        model.atk = 40 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2473,7 +2473,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 4) delay = 4;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2481,7 +2481,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "EnemyM2";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2489,13 +2489,13 @@ public class StageEnemyData {
         
          model = new PlayerParamModel();
         model.charType = 2;
-        num = (int)(3 + endressLv);
+        num = 3 + endressLv;
         if (num > 20) num = 20;
         model.num = num;
 
-        model.life = (int)(40 + 20 * endressLv);
-        model.atk = (int)(40 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 40 + 20 * endressLv;
+        model.atk = 40 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2504,7 +2504,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 4) delay = 4;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2512,7 +2512,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "EnemyM3";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2520,13 +2520,13 @@ public class StageEnemyData {
 
          model = new PlayerParamModel();
         model.charType = 2;
-        num = (int)(3 + endressLv);
+        num = 3 + endressLv;
         if (num > 20) num = 20;
         model.num = num;
 
-        model.life = (int)(40 + 20 * endressLv);
-        model.atk = (int)(40 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 40 + 20 * endressLv;
+        model.atk = 40 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2535,7 +2535,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 4) delay = 4;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2543,7 +2543,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "EnemyM5";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2563,9 +2563,9 @@ public class StageEnemyData {
         model.charType = 1;
         model.num = 1;
 
-        model.life = (int)(300 + 20 * endressLv);
-        model.atk = (int)(30 + 2 * endressLv);
-        float def = (int)(20 + 2 * endressLv);
+        model.life = 300 + 20 * endressLv;
+        model.atk = 30 + 2 * endressLv;
+        float def = 20 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         float speed = 20 + 0.5f * endressLv;
@@ -2574,7 +2574,7 @@ public class StageEnemyData {
         float delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         float atkRange = 20 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2582,7 +2582,7 @@ public class StageEnemyData {
         float homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Aran";
         model.bornCount = 0;
         model.knockBack = 2;
@@ -2590,15 +2590,15 @@ public class StageEnemyData {
 
         model = new PlayerParamModel();
         model.charType = 1;
-        int num = (int)(3 + endressLv);
+        int num = 3 + endressLv;
         if (num > 30) num = 30;
         model.num = num;
 
         // The support atk base of 10 is the lowest of the endless groups, shared only with the
         // "Zonbie" group in Endress1. Level 10 gives atk 30.
-        model.life = (int)(100 + 20 * endressLv);
-        model.atk = (int)(10 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 100 + 20 * endressLv;
+        model.atk = 10 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2607,7 +2607,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
 
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
@@ -2616,7 +2616,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Enemy3";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2624,13 +2624,13 @@ public class StageEnemyData {
 
          model = new PlayerParamModel();
         model.charType = 1;
-         num = (int)(3 + endressLv);
+         num = 3 + endressLv;
         if (num > 30) num = 30;
         model.num = num;
 
-        model.life = (int)(100 + 20 * endressLv);
-        model.atk = (int)(10 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 100 + 20 * endressLv;
+        model.atk = 10 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2639,7 +2639,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
 
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
@@ -2648,7 +2648,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Enemy4";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2656,13 +2656,13 @@ public class StageEnemyData {
 
         model = new PlayerParamModel();
         model.charType = 1;
-         num = (int)(3 + endressLv);
+         num = 3 + endressLv;
         if (num > 30) num = 30;
         model.num = num;
 
-        model.life = (int)(100 + 20 * endressLv);
-        model.atk = (int)(10 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 100 + 20 * endressLv;
+        model.atk = 10 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2671,7 +2671,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2679,7 +2679,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Enemy5";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2687,13 +2687,13 @@ public class StageEnemyData {
 
          model = new PlayerParamModel();
         model.charType = 1;
-         num = (int)(3 + endressLv);
+         num = 3 + endressLv;
         if (num > 30) num = 30;
         model.num = num;
 
-        model.life = (int)(100 + 20 * endressLv);
-        model.atk = (int)(10 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 100 + 20 * endressLv;
+        model.atk = 10 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2702,7 +2702,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2710,7 +2710,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Enemy8";
         model.bornCount = 0;
         model.knockBack = 3;
@@ -2718,13 +2718,13 @@ public class StageEnemyData {
 
          model = new PlayerParamModel();
         model.charType = 1;
-         num = (int)(3 + endressLv);
+         num = 3 + endressLv;
         if (num > 30) num = 30;
         model.num = num;
 
-        model.life = (int)(100 + 20 * endressLv);
-        model.atk = (int)(10 + 2 * endressLv);
-        def = (int)(10 + 2 * endressLv);
+        model.life = 100 + 20 * endressLv;
+        model.atk = 10 + 2 * endressLv;
+        def = 10 + 2 * endressLv;
         if (def > 85) def = 85f;
         model.def = def;
         speed = 10 + 0.5f * endressLv;
@@ -2733,7 +2733,7 @@ public class StageEnemyData {
         delay = 10 - 0.5f * endressLv;
         if (delay < 2) delay = 2;
         model.delay = delay;
-        model.recoveryPoint = (int)(10 + 5 * endressLv);
+        model.recoveryPoint = 10 + 5 * endressLv;
         atkRange = 10 + 0.5f * endressLv;
         if (atkRange > 40) atkRange = 40;
         model.atkRange = atkRange;
@@ -2741,7 +2741,7 @@ public class StageEnemyData {
         homing = 5 + 0.5f * endressLv;
         if (homing > 50) homing = 50;
         model.homing = homing;
-        model.exp = (int)(10 + 10 * endressLv);
+        model.exp = 10 + 10 * endressLv;
         model.animator = "Enemy9";
         model.bornCount = 0;
         model.knockBack = 3;
