@@ -44,7 +44,7 @@ public class BattleSEManager : MonoBehaviour {
 
          // Type 1 picks one of six sword sounds; any other type picks one of three magic sounds,
          // each equally likely.
-         if(type == 1){
+         if(type == (int)BattleSE.KICK){
             int num = Random.Range(0, 6);
             if (num == 0)
             {

@@ -188,7 +188,7 @@ public class BattleSelectManager : MonoBehaviour {
         MainManager.simulateUnitNo = 0;
         MainManager.StageNo = 9999;
         MainManager.frendNo = frendNo;
-        UnityEngine.SceneManagement.SceneManager.LoadScene("BattleScene");
+        SceneManager.LoadScene("BattleScene");
 
     }
 

@@ -628,7 +628,6 @@ public class MainManager : MonoBehaviour
             teamPlayerNumMap.Add(playerParam.animator,playerParam.num);
 
             //パラメータの初期化
-            int uniquId = playerParam.uniquId;
             int currentCharType = playerParam.charType;
             int num = playerParam.num;
             float currentLife = playerParam.life;
@@ -743,7 +742,6 @@ public class MainManager : MonoBehaviour
         {
             PlayerParamModel enemyPlayerParam = teamEnemyPlayerList[no];
             //パラメータの初期化
-            int enemyUniquId = enemyPlayerParam.uniquId;
             int enemyCurrentCharType = enemyPlayerParam.charType;
             int enemyNum = enemyPlayerParam.num;
             float enemyCurrentLife = enemyPlayerParam.life;
@@ -998,7 +996,6 @@ public class MainManager : MonoBehaviour
                 teamPlayerNumMap.Add(playerParam.animator, playerParam.num);
 
                 //パラメータの初期化
-                int uniquId = playerParam.uniquId;
                 int currentCharType = playerParam.charType;
                 int num = playerParam.num;
                 float currentLife = playerParam.life;
@@ -1127,7 +1124,6 @@ public class MainManager : MonoBehaviour
             {
                 PlayerParamModel playerParam = teamPlayerList[no];
                 //パラメータの初期化
-                int uniquId = playerParam.uniquId;
                 int currentCharType = playerParam.charType;
                 int num = playerParam.num;
                 float currentLife = playerParam.life;
@@ -1280,7 +1276,6 @@ public class MainManager : MonoBehaviour
                 teamPlayerNumMap.Add(playerParam.animator, playerParam.num);
 
                 //パラメータの初期化
-                int uniquId = playerParam.uniquId;
                 int currentCharType = playerParam.charType;
                 int num = playerParam.num;
                 float currentLife = playerParam.life;
@@ -1404,7 +1399,6 @@ public class MainManager : MonoBehaviour
             {
                 PlayerParamModel playerParam = teamPlayerList[no];
                 //パラメータの初期化
-                int uniquId = playerParam.uniquId;
                 int currentCharType = playerParam.charType;
                 int num = playerParam.num;
                 float currentLife = playerParam.life;
@@ -1801,9 +1795,9 @@ public class MainManager : MonoBehaviour
     {
     }
 
-    List<PlayerParamModel> GetStageEnemyData(int stageNo, int endressLn)
+    List<PlayerParamModel> GetStageEnemyData(int stageNo, int endressLv)
     {
-        return StageEnemyData.GetStageEnemyData(stageNo, endressLn);
+        return StageEnemyData.GetStageEnemyData(stageNo, endressLv);
     }
 
     public void ShowEnemyReaderDeadDialog()
@@ -1989,7 +1983,7 @@ public class MainManager : MonoBehaviour
     void UpdateDeadOPlayerData()
     {
         //シミュレートバトルはなし
-        if(StageNo == 0 || StageNo == 9999 | StageNo == 8888){
+        if(StageNo == 0 || StageNo == 9999 || StageNo == 8888){
             return;
         }
 
@@ -2008,11 +2002,8 @@ public class MainManager : MonoBehaviour
 
         SelectedPlayerList selectedPlayerList = ES2.Load<SelectedPlayerList>("selectedPlayerList");
 
-        List<PlayerParamModel> unit1 = new List<PlayerParamModel>();
-        List<PlayerParamModel> unit2 = new List<PlayerParamModel>();
-
-        unit1 = selectedPlayerList.unit1SelectedPlayerList;
-        unit2 = selectedPlayerList.unit2SelectedPlayerList;
+        List<PlayerParamModel> unit1 = selectedPlayerList.unit1SelectedPlayerList;
+        List<PlayerParamModel> unit2 = selectedPlayerList.unit2SelectedPlayerList;
 
         foreach (var player in unit1)
         {
