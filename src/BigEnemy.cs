@@ -357,22 +357,22 @@ public class BigEnemy : MonoBehaviour
 
             // The enemy is pushed knockBackRange along the player's facing direction. Shortly
             // afterwards it is turned to face back the opposite way, toward the player.
-            if (hitDir == 0)
+            if (hitDir == (int)MoveDir.TOP)
             {
                 transform.position = new Vector3(transform.position.x, transform.position.y + knockBackRange, 0);
                 StartCoroutine(HitMoveDir(0, -1));
             }
-            else if (hitDir == 1)
+            else if (hitDir == (int)MoveDir.RIGHT)
             {
                 transform.position = new Vector3(transform.position.x + knockBackRange, transform.position.y, 0);
                 StartCoroutine(HitMoveDir(-1, 0));
             }
-            else if (hitDir == 2)
+            else if (hitDir == (int)MoveDir.BUTTOM)
             {
                 transform.position = new Vector3(transform.position.x, transform.position.y - knockBackRange, 0);
                 StartCoroutine(HitMoveDir(0, 1));
             }
-            else if (hitDir == 3)
+            else if (hitDir == (int)MoveDir.LEFT)
             {
                 transform.position = new Vector3(transform.position.x - knockBackRange, transform.position.y, 0);
                 StartCoroutine(HitMoveDir(1, 0));

@@ -208,25 +208,25 @@ public class BigPlayer : MonoBehaviour {
 			animator.SetBool ("WorkRight", true);
 			animator.SetBool ("WorkLeft", false);
 			animator.SetBool ("WorkDown", false);
-			moveDir = 1;
+			moveDir = (int)MoveDir.RIGHT;
 		}else if(newX < 0 && Mathf.Abs(newX) > Mathf.Abs(newY)){
 			animator.SetBool ("WorkUp", false);
 			animator.SetBool ("WorkRight", false);
 			animator.SetBool ("WorkLeft", true);
 			animator.SetBool ("WorkDown", false);
-			moveDir = 3;
+			moveDir = (int)MoveDir.LEFT;
 		}else if(newY > 0 && Mathf.Abs(newX) < Mathf.Abs(newY)){
 			animator.SetBool ("WorkUp", true);
 			animator.SetBool ("WorkRight", false);
 			animator.SetBool ("WorkLeft", false);
 			animator.SetBool ("WorkDown", false);
-			moveDir = 0;
+			moveDir = (int)MoveDir.TOP;
 		}else if(newY < 0 && Mathf.Abs(newX) < Mathf.Abs(newY)){
 			animator.SetBool ("WorkUp", false);
 			animator.SetBool ("WorkRight", false);
 			animator.SetBool ("WorkLeft", false);
 			animator.SetBool ("WorkDown", true);
-			moveDir = 2;
+			moveDir = (int)MoveDir.BUTTOM;
 		}
 	}
 
@@ -312,23 +312,23 @@ public class BigPlayer : MonoBehaviour {
 			return;
 		}
 		//まずはノックバック処理
-		int num = (int)Random.Range(0, knockBack);
+		int num = Random.Range(0, knockBack);
 		if(num == 0){
 			//動きにブレーキをかける
 			rb.velocity = Vector2.zero;
 			knockBackTime = 0.2f;	//受け流し中は行動を停止する
 			// The unit is pushed 0.2 units along the attacker's moveDir. After 0.05 seconds it
 			// turns to face back toward the attacker, against that direction.
-			if(dir == 0){
+			if(dir == (int)MoveDir.TOP){
 				transform.position = new Vector3(transform.position.x, transform.position.y + knockBackRange, 0);
 				StartCoroutine(HitMoveDir(0, -1));
-			}else if(dir == 1){
+			}else if(dir == (int)MoveDir.RIGHT){
 				transform.position = new Vector3(transform.position.x + knockBackRange, transform.position.y, 0);
 				StartCoroutine(HitMoveDir(-1, 0));
-			}else if(dir == 2){
+			}else if(dir == (int)MoveDir.BUTTOM){
 				transform.position = new Vector3(transform.position.x, transform.position.y - knockBackRange, 0);
 				StartCoroutine(HitMoveDir(0, 1));
-			}else if(dir == 3){
+			}else if(dir == (int)MoveDir.LEFT){
 				transform.position = new Vector3(transform.position.x - knockBackRange, transform.position.y, 0);
 				StartCoroutine(HitMoveDir(1, 0));
 			}
@@ -352,9 +352,9 @@ public class BigPlayer : MonoBehaviour {
 		// The sound choice depends only on the attacker's type. Types 1 and 3 play sound 1, and
 		// everything else plays sound 2.
 		if(eCType == 1 || eCType == 3 ){
-			BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE(1);
+			BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE((int)BattleSE.KICK);
 		}else{
-			BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE(2);
+			BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE((int)BattleSE.SWORD);
 		}
 
 		// The cast drops the fraction. For example, 9 × 1.2 = 10.8 takes 10 life.
@@ -423,7 +423,7 @@ public class BigPlayer : MonoBehaviour {
 			//あたったかどうかさらにレイキャストで計算
 			bool isHit = false;
 			//ヒットボックスを4本レイを飛ばして、できるキャラだけあたり判定を持たせる
-			if(moveDir == 0){
+			if(moveDir == (int)MoveDir.TOP){
 				// Five parallel rays, each 2 units long in the facing direction, start 0.4 below
 				// the centre. Their side offsets are 0, ±0.2 and ±0.4. Touching alone does not
 				// attack; an enemy layer must lie in front.
@@ -432,19 +432,19 @@ public class BigPlayer : MonoBehaviour {
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) - transform.right * hitRange, transform.position - new Vector3(0, 0.4f, 0) + transform.up * 2 - transform.right * hitRange, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) + transform.right * hitRange2, transform.position - new Vector3(0, 0.4f, 0) + transform.up * 2 + transform.right * hitRange2, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) - transform.right * hitRange2, transform.position - new Vector3(0, 0.4f, 0) + transform.up * 2 - transform.right * hitRange2, layerMask);
-			}else if(moveDir == 1){
+			}else if(moveDir == (int)MoveDir.RIGHT){
 				isHit = Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0), transform.position - new Vector3(0, 0.4f, 0) + transform.right * 2, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) + transform.up * hitRange, transform.position - new Vector3(0, 0.4f, 0) + transform.right * 2 + transform.up * hitRange, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) - transform.up * hitRange, transform.position - new Vector3(0, 0.4f, 0) + transform.right * 2 - transform.up * hitRange, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) + transform.up * hitRange2, transform.position - new Vector3(0, 0.4f, 0) + transform.right * 2 + transform.up * hitRange2, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) - transform.up * hitRange2, transform.position - new Vector3(0, 0.4f, 0) + transform.right * 2 - transform.up * hitRange2, layerMask);
-			}else if(moveDir == 2){
+			}else if(moveDir == (int)MoveDir.BUTTOM){
 				isHit = Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0), transform.position - new Vector3(0, 0.4f, 0) - transform.up * 2, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) + transform.right * hitRange, transform.position - new Vector3(0, 0.4f, 0) - transform.up * 2 + transform.right * hitRange, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) - transform.right * hitRange, transform.position - new Vector3(0, 0.4f, 0) - transform.up * 2 - transform.right * hitRange, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) + transform.right * hitRange2, transform.position - new Vector3(0, 0.4f, 0) - transform.up * 2 + transform.right * hitRange2, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) - transform.right * hitRange2, transform.position - new Vector3(0, 0.4f, 0) - transform.up * 2 - transform.right * hitRange2, layerMask);
-			}else if(moveDir == 3){
+			}else if(moveDir == (int)MoveDir.LEFT){
 				isHit = Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0), transform.position - new Vector3(0, 0.4f, 0) - transform.right * 2, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) + transform.up * hitRange, transform.position - new Vector3(0, 0.4f, 0) - transform.right * 2 + transform.up * hitRange, layerMask)
 				||Physics2D.Linecast (transform.position - new Vector3(0, 0.4f, 0) - transform.up * hitRange, transform.position - new Vector3(0, 0.4f, 0) - transform.right * 2 - transform.up * hitRange, layerMask)

@@ -150,7 +150,7 @@ public class BossEnemy : MonoBehaviour {
 				// Uses strict less-than, so a shot fires on the first frame after the count
 				// exceeds magicDelay.
 				if (magicDelay < magicDelayCount) {
-					GameObject mySkill1 = (GameObject)Instantiate(fireBallPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+					GameObject mySkill1 = Instantiate(fireBallPrefab, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
 					if (null != targetObject.GetComponent<Player2>()) {
 						// Aims slightly below the target's pivot, 0.2 for Player2 and 0.4 for
 						// other units.
@@ -172,7 +172,7 @@ public class BossEnemy : MonoBehaviour {
 					newY = Mathf.Sin(Mathf.PI / 180 * angleDeg2) * speed;
 					EnemyDir(newX, newY);
 					// Facing up puts the shot behind the boss sprite by raising its sorting order.
-					if (moveDir == 0) { // 上向きなら、キャラの後ろに入るアニメ
+					if (moveDir == (int)MoveDir.TOP) { // 上向きなら、キャラの後ろに入るアニメ
 						mySkill1.GetComponent<SpriteRenderer>().sortingOrder = 15;
 					}
 					magicDelayCount = 0;	
@@ -195,28 +195,28 @@ public class BossEnemy : MonoBehaviour {
 			animator.SetBool("WorkRight",true);
 			animator.SetBool("WorkLeft",false);
 			animator.SetBool("WorkDown",false);
-			moveDir =1;
+			moveDir =(int)MoveDir.RIGHT;
 		}
 		if(newX<0  &&  Mathf.Abs(newX) > Mathf.Abs(newY)){
 			animator.SetBool("WorkUp",false);
 			animator.SetBool("WorkRight",false);
 			animator.SetBool("WorkLeft",true);
 			animator.SetBool("WorkDown",false);
-			moveDir =3;
+			moveDir =(int)MoveDir.LEFT;
 		}
 		if(newY>0  &&  Mathf.Abs(newX) < Mathf.Abs(newY)){
 			animator.SetBool("WorkUp",true);
 			animator.SetBool("WorkRight",false);
 			animator.SetBool("WorkLeft",false);
 			animator.SetBool("WorkDown",false);
-			moveDir =0;
+			moveDir =(int)MoveDir.TOP;
 		}
 		if(newY<0  &&  Mathf.Abs(newX) < Mathf.Abs(newY)){
 			animator.SetBool("WorkUp",false);
 			animator.SetBool("WorkRight",false);
 			animator.SetBool("WorkLeft",false);
 			animator.SetBool("WorkDown",true);
-			moveDir =2;
+			moveDir =(int)MoveDir.BUTTOM;
 		}
 	}
 	
@@ -273,22 +273,22 @@ public class BossEnemy : MonoBehaviour {
 		}
 		// Random.Range over floats then truncated gives 0 with about a 1 in knockBack chance;
 		// knockBack of 1 or less always knocks back.
-		int knockBackChk = (int)Random.Range(0f,(float)knockBack); // ノックバックするかどうか
+		int knockBackChk = (int)Random.Range(0f, knockBack); // ノックバックするかどうか
 		if (knockBackChk == 0) {
 			rb.velocity = new Vector2 (0, 0);
 			knockBackTime = 0.2f;
 			// The boss is pushed in the attacker's facing direction and, after a short wait,
 			// turned to face back toward it.
-			if (enemyMoveDir == 0) {
+			if (enemyMoveDir == (int)MoveDir.TOP) {
 				transform.position = new Vector3 (transform.position.x, transform.position.y+ knockBackRange, 0);
 				StartCoroutine(HitMoveDir(0, -1));
-			} else if (enemyMoveDir == 1) { 
+			} else if (enemyMoveDir == (int)MoveDir.RIGHT) { 
 				transform.position = new Vector3 (transform.position.x + knockBackRange, transform.position.y, 0);
 				StartCoroutine(HitMoveDir(-1, 0));
-			} else if (enemyMoveDir == 2) { 
+			} else if (enemyMoveDir == (int)MoveDir.BUTTOM) { 
 				transform.position = new Vector3 (transform.position.x, transform.position.y- knockBackRange, 0);
 				StartCoroutine(HitMoveDir(0, 1));
-			} else if (enemyMoveDir == 3) {  
+			} else if (enemyMoveDir == (int)MoveDir.LEFT) {  
 				transform.position = new Vector3 (transform.position.x - knockBackRange, transform.position.y, 0);
 				StartCoroutine(HitMoveDir(1, 0));
 			}
@@ -302,21 +302,21 @@ public class BossEnemy : MonoBehaviour {
 		// 能力値によって倍率をつける
 		if (charType == 1) { // 敵のタイプが剣なら
 			if (enemyType == 3) { // 倒す側が槍のときは１．２倍で落とされる
-				damege = damege * (float)1.2;
+				damege = damege * 1.2f;
 			}
 		} else if (charType == 2) { // 敵のタイプが銃なら
 			if (enemyType == 1) { // 倒す側が剣のときは１．２倍で落とされる
-				damege = damege * (float)1.2;
+				damege = damege * 1.2f;
 			}
 		}  else if (charType == 3) { // 敵のタイプが槍なら
 			if (enemyType == 2) { // 倒す側が銃のときは１．２倍で落とされる
-				damege = damege * (float)1.2;
+				damege = damege * 1.2f;
 			}
 		}
 		if (enemyType == 1 || enemyType == 3) {
-			BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE(1);
+			BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE((int)BattleSE.KICK);
 		} else {
-			BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE(2);
+			BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE((int)BattleSE.SWORD);
 		}
 		// The cast truncates, so a boosted 1 becomes 1.2 and then 1 again; the bonus only shows at
 		// larger damage.
@@ -371,7 +371,7 @@ public class BossEnemy : MonoBehaviour {
 			bool next = false;
 			// Five parallel rays of length 2 from just below the pivot, offset sideways by 0,
 			// ±hitRange and ±hitRange2, in the facing direction; contact alone does not hit.
-			if (moveDir == 0) {
+			if (moveDir == (int)MoveDir.TOP) {
 				next =
 					Physics2D.Linecast(transform.position - new Vector3(0, 0.4f, 0),
 					                   transform.position - new Vector3(0, 0.4f, 0) + transform.up * 2, layerMask)
@@ -383,7 +383,7 @@ public class BossEnemy : MonoBehaviour {
 						                      transform.position - new Vector3(0, 0.4f, 0) + transform.up * 2 + transform.right * hitRange2, layerMask)
 						|| Physics2D.Linecast(transform.position - new Vector3(0, 0.4f, 0) - transform.right * hitRange2,
 						                      transform.position - new Vector3(0, 0.4f, 0) + transform.up * 2 - transform.right * hitRange2, layerMask);
-			} else     if (moveDir == 1) {
+			} else     if (moveDir == (int)MoveDir.RIGHT) {
 				next =
 					Physics2D.Linecast(transform.position - new Vector3(0, 0.4f, 0),
 					                   transform.position - new Vector3(0, 0.4f, 0) + transform.right * 2, layerMask)
@@ -395,7 +395,7 @@ public class BossEnemy : MonoBehaviour {
 						                      transform.position - new Vector3(0, 0.4f, 0) + transform.right * 2 + transform.up * hitRange2, layerMask)
 						|| Physics2D.Linecast(transform.position - new Vector3(0, 0.4f, 0) - transform.up * hitRange2,
 						                      transform.position - new Vector3(0, 0.4f, 0) + transform.right * 2 - transform.up * hitRange2, layerMask);
-			} else if (moveDir == 2) {
+			} else if (moveDir == (int)MoveDir.BUTTOM) {
 				next =
 					Physics2D.Linecast(transform.position - new Vector3(0, 0.4f, 0),
 					                   transform.position - new Vector3(0, 0.4f, 0) - transform.up * 2, layerMask)
@@ -407,7 +407,7 @@ public class BossEnemy : MonoBehaviour {
 						                      transform.position - new Vector3(0, 0.4f, 0) - transform.up * 2 + transform.right * hitRange2, layerMask)
 						|| Physics2D.Linecast(transform.position - new Vector3(0, 0.4f, 0) - transform.right * hitRange2,
 						                      transform.position - new Vector3(0, 0.4f, 0) - transform.up * 2 - transform.right * hitRange2, layerMask);
-			} else if (moveDir == 3) {
+			} else if (moveDir == (int)MoveDir.LEFT) {
 				next =
 					Physics2D.Linecast(transform.position - new Vector3(0, 0.4f, 0),
 					                   transform.position - new Vector3(0, 0.4f, 0) - transform.right * 2, layerMask)
@@ -446,7 +446,6 @@ public class BossEnemy : MonoBehaviour {
 			float xEm = 0.0f;
 			float yEm = 0.0f;
 			PlayerParamModel stageEnemyData = GetStageEnemyData();
-			int charNo = stageEnemyData.uniquId;
 			int charType = stageEnemyData.charType;
 			int num = stageEnemyData.num;
 			float life = stageEnemyData.life;
@@ -493,7 +492,7 @@ public class BossEnemy : MonoBehaviour {
 				// life.
 				if (stageEnemyData.charType != 3) {
 					// 仲間作る
-					player = (GameObject)Instantiate(enemyMemberPrefab, new Vector3(xEm, yEm, 0), Quaternion.identity);
+					player = Instantiate(enemyMemberPrefab, new Vector3(xEm, yEm, 0), Quaternion.identity);
 					player.transform.SetParent(SpritesTransform, false);
 					Enemy enemy = player.GetComponent<Enemy>();
 					enemy.life = life + life;
@@ -511,7 +510,7 @@ public class BossEnemy : MonoBehaviour {
 					enemy.move = true;
 				} else {
 					// 仲間作る
-					player = (GameObject)Instantiate(enemyBigMemberPrefab, new Vector3(xEm, yEm, 0), Quaternion.identity);
+					player = Instantiate(enemyBigMemberPrefab, new Vector3(xEm, yEm, 0), Quaternion.identity);
 					player.transform.SetParent(SpritesTransform, false);
 					BigEnemy bigEnemy = player.GetComponent<BigEnemy>();
 					bigEnemy.life = life;

@@ -160,7 +160,7 @@ public class Enemy : MonoBehaviour
             if (delay < delayCount)
             {
                 //ファイヤーボールを生成
-                GameObject fireBall = (GameObject)Instantiate(fireBallPrefab,
+                GameObject fireBall = Instantiate(fireBallPrefab,
                                                              new Vector3(transform.position.x, transform.position.y, 0),
                                                              Quaternion.identity);
 
@@ -186,7 +186,7 @@ public class Enemy : MonoBehaviour
                 newSpeedY = Mathf.Sin(Mathf.Deg2Rad * degree) * speed;
                 this.EnemyDir(newSpeedX, newSpeedY);
                 //上向きならキャラの後ろに入る
-                if (moveDir == 0)
+                if (moveDir == (int)MoveDir.TOP)
                 {
                     fireBall.GetComponent<SpriteRenderer>().sortingOrder = 15;
                 }
@@ -317,25 +317,25 @@ public class Enemy : MonoBehaviour
                 return;
             }
             bool searchFlg = false;
-            if (moveDir == 0)
+            if (moveDir == (int)MoveDir.TOP)
             {
                 searchFlg = Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0), transform.position - new Vector3(0, 0.2f, 0) + transform.up * 0.6f, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) + transform.right * hitRange, transform.position - new Vector3(0, 0.2f, 0) + transform.up * 0.6f + transform.right * hitRange, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) - transform.right * hitRange, transform.position - new Vector3(0, 0.2f, 0) + transform.up * 0.6f - transform.right * hitRange, layerMask);
             }
-            else if (moveDir == 1)
+            else if (moveDir == (int)MoveDir.RIGHT)
             {
                 searchFlg = Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0), transform.position - new Vector3(0, 0.2f, 0) + transform.right * 0.6f, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) + transform.up * hitRange, transform.position - new Vector3(0, 0.2f, 0) + transform.right * 0.6f + transform.up * hitRange, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) - transform.up * hitRange, transform.position - new Vector3(0, 0.2f, 0) + transform.right * 0.6f - transform.up * hitRange, layerMask);
             }
-            else if (moveDir == 2)
+            else if (moveDir == (int)MoveDir.BUTTOM)
             {
                 searchFlg = Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0), transform.position - new Vector3(0, 0.2f, 0) - transform.up * 0.6f, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) + transform.right * hitRange, transform.position - new Vector3(0, 0.2f, 0) - transform.up * 0.6f + transform.right * hitRange, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) - transform.right * hitRange, transform.position - new Vector3(0, 0.2f, 0) - transform.up * 0.6f - transform.right * hitRange, layerMask);
             }
-            else if (moveDir == 3)
+            else if (moveDir == (int)MoveDir.LEFT)
             {
                 searchFlg = Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0), transform.position - new Vector3(0, 0.2f, 0) - transform.right * 0.6f, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) + transform.up * hitRange, transform.position - new Vector3(0, 0.2f, 0) - transform.right * 0.6f + transform.up * hitRange, layerMask)
@@ -399,25 +399,25 @@ public class Enemy : MonoBehaviour
 
         // About 1 in knockBack hits push the unit 0.3 along the attacker's facing; after 0.05 s
         // it turns back toward the attacker.
-        int rand = (int)Random.Range(0f, (float)knockBack);
+        int rand = (int)Random.Range(0f, knockBack);
         if (rand == 0)
         {
-            if (playerDir == 0)
+            if (playerDir == (int)MoveDir.TOP)
             {
                 transform.position = new Vector3(transform.position.x, transform.position.y + knockBackRange, 0);
                 StartCoroutine(HitMoveDir(0, -1));
             }
-            else if (playerDir == 1)
+            else if (playerDir == (int)MoveDir.RIGHT)
             {
                 transform.position = new Vector3(transform.position.x + knockBackRange, transform.position.y, 0);
                 StartCoroutine(HitMoveDir(-1, 0));
             }
-            else if (playerDir == 2)
+            else if (playerDir == (int)MoveDir.BUTTOM)
             {
                 transform.position = new Vector3(transform.position.x, transform.position.y - knockBackRange, 0);
                 StartCoroutine(HitMoveDir(0, 1));
             }
-            else if (playerDir == 3)
+            else if (playerDir == (int)MoveDir.LEFT)
             {
                 transform.position = new Vector3(transform.position.x - knockBackRange, transform.position.y, 0);
                 StartCoroutine(HitMoveDir(1, 0));

@@ -259,7 +259,7 @@ public class Player2 : MonoBehaviour
                         {
                             //魔法ならば
                             //ファイヤーボールを生成
-                            GameObject fireBall = (GameObject)Instantiate(fireBallPrefab,
+                            GameObject fireBall = Instantiate(fireBallPrefab,
                                                                          new Vector3(transform.position.x, transform.position.y, 0),
                                                                          Quaternion.identity);
 
@@ -296,7 +296,7 @@ public class Player2 : MonoBehaviour
 
                             this.PlayerDir(x, y);
                             //オブジェクトわき位置の範囲外ならレイヤーを振る
-                            if (moveDir == 0)
+                            if (moveDir == (int)MoveDir.TOP)
                             {
                                 fireBall.GetComponent<SpriteRenderer>().sortingOrder = 15;
                             }
@@ -362,7 +362,7 @@ public class Player2 : MonoBehaviour
                         {
                             //魔法ならば
                             //ファイヤーボールを生成
-                            GameObject fireBall = (GameObject)Instantiate(fireBallPrefab,
+                            GameObject fireBall = Instantiate(fireBallPrefab,
                                                                          new Vector3(transform.position.x, transform.position.y, 0),
                                                                          Quaternion.identity);
 
@@ -396,7 +396,7 @@ public class Player2 : MonoBehaviour
 
                             this.PlayerDir(newSpeedX, newSpeedY);
                             //オブジェクトわき位置の範囲外ならレイヤーを振る
-                            if (moveDir == 0)
+                            if (moveDir == (int)MoveDir.TOP)
                             {
                                 fireBall.GetComponent<SpriteRenderer>().sortingOrder = 15;
                             }
@@ -460,7 +460,7 @@ public class Player2 : MonoBehaviour
             this.animator.SetBool("WorkRight", true);
             this.animator.SetBool("WorkLeft", false);
             this.animator.SetBool("WorkDown", false);
-            this.moveDir = 1;
+            this.moveDir = (int)MoveDir.RIGHT;
         }
         else if (newX < 0 && Mathf.Abs(newX) > Mathf.Abs(newY))
         {
@@ -468,7 +468,7 @@ public class Player2 : MonoBehaviour
             this.animator.SetBool("WorkRight", false);
             this.animator.SetBool("WorkLeft", true);
             this.animator.SetBool("WorkDown", false);
-            this.moveDir = 3;
+            this.moveDir = (int)MoveDir.LEFT;
         }
         else if (newY > 0 && Mathf.Abs(newX) < Mathf.Abs(newY))
         {
@@ -476,7 +476,7 @@ public class Player2 : MonoBehaviour
             this.animator.SetBool("WorkRight", false);
             this.animator.SetBool("WorkLeft", false);
             this.animator.SetBool("WorkDown", false);
-            this.moveDir = 0;
+            this.moveDir = (int)MoveDir.TOP;
         }
         else if (newY < 0 && Mathf.Abs(newX) < Mathf.Abs(newY))
         {
@@ -484,7 +484,7 @@ public class Player2 : MonoBehaviour
             this.animator.SetBool("WorkRight", false);
             this.animator.SetBool("WorkLeft", false);
             this.animator.SetBool("WorkDown", true);
-            this.moveDir = 2;
+            this.moveDir = (int)MoveDir.BUTTOM;
         }
 
     }
@@ -565,27 +565,27 @@ public class Player2 : MonoBehaviour
             }
             //***接触時の処理***//
             bool searchFlg = false;
-            if (moveDir == 0)
+            if (moveDir == (int)MoveDir.TOP)
             {
                 searchFlg = Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0), transform.position - new Vector3(0, 0.2f, 0) + transform.up * 0.6f, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) + transform.right * hitRange, transform.position - new Vector3(0, 0.2f, 0) + transform.up * 0.6f + transform.right * hitRange, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) - transform.right * hitRange, transform.position - new Vector3(0, 0.2f, 0) + transform.up * 0.6f - transform.right * hitRange, layerMask);
             }
-            else if (moveDir == 1)
+            else if (moveDir == (int)MoveDir.RIGHT)
             {
                 searchFlg = Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0), transform.position - new Vector3(0, 0.2f, 0) + transform.right * 0.6f, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) + transform.up * hitRange, transform.position - new Vector3(0, 0.2f, 0) + transform.right * 0.6f + transform.up * hitRange, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) - transform.up * hitRange, transform.position - new Vector3(0, 0.2f, 0) + transform.right * 0.6f - transform.up * hitRange, layerMask);
 
             }
-            else if (moveDir == 2)
+            else if (moveDir == (int)MoveDir.BUTTOM)
             {
                 searchFlg = Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0), transform.position - new Vector3(0, 0.2f, 0) - transform.up * 0.6f, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) + transform.right * hitRange, transform.position - new Vector3(0, 0.2f, 0) - transform.up * 0.6f + transform.right * hitRange, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) - transform.right * hitRange, transform.position - new Vector3(0, 0.2f, 0) - transform.up * 0.6f - transform.right * hitRange, layerMask);
 
             }
-            else if (moveDir == 3)
+            else if (moveDir == (int)MoveDir.LEFT)
             {
                 searchFlg = Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0), transform.position - new Vector3(0, 0.2f, 0) - transform.right * 0.6f, layerMask)
                            || Physics2D.Linecast(transform.position - new Vector3(0, 0.2f, 0) + transform.up * hitRange, transform.position - new Vector3(0, 0.2f, 0) - transform.right * 0.6f + transform.up * hitRange, layerMask)
@@ -666,30 +666,30 @@ public class Player2 : MonoBehaviour
 
         // The chance of knockback is about 1 in knockBack. Example: 2 gives 50%. A value of 1 or 0
         // always knocks back.
-        int rand = (int)Random.Range(0f, (float)knockBack);
+        int rand = (int)Random.Range(0f, knockBack);
         if (rand == 0)
         {
             // The unit is pushed 0.3 in the direction the attacker faces, with z forced to 0.
             // After 0.05 s it turns back toward the attacker.
-            if (enemyDir == 0)
+            if (enemyDir == (int)MoveDir.TOP)
             {
                 //上にいた場合
                 transform.position = new Vector3(transform.position.x, transform.position.y + knockBackRange, 0);
                 StartCoroutine(HitMoveDir(0, -1));
             }
-            else if (enemyDir == 1)
+            else if (enemyDir == (int)MoveDir.RIGHT)
             {
                 //右にいた場合
                 transform.position = new Vector3(transform.position.x + knockBackRange, transform.position.y, 0);
                 StartCoroutine(HitMoveDir(-1, 0));
             }
-            else if (enemyDir == 2)
+            else if (enemyDir == (int)MoveDir.BUTTOM)
             {
                 //下にいた場合
                 transform.position = new Vector3(transform.position.x, transform.position.y - knockBackRange, 0);
                 StartCoroutine(HitMoveDir(0, 1));
             }
-            else if (enemyDir == 3)
+            else if (enemyDir == (int)MoveDir.LEFT)
             {
                 //左にいた場合
                 transform.position = new Vector3(transform.position.x - knockBackRange, transform.position.y, 0);
@@ -737,11 +737,11 @@ public class Player2 : MonoBehaviour
         // Sound 1 plays for attacker types 1 and 3, sound 2 for all others.
         if (enemyCharType == 1 || enemyCharType == 3)
         {
-            BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE(1);
+            BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE((int)BattleSE.KICK);
         }
         else
         {
-            BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE(2);
+            BattleSEManager.GetComponent<BattleSEManager>().PlayBattleSE((int)BattleSE.SWORD);
         }
         // Damage is truncated to an int, after the ×1.2 type bonus. Example: 8×1.2 = 9.6 takes 9.
         life = life - (int)damage;
