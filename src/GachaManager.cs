@@ -5,11 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins;
-using DG.Tweening.Plugins.Options;
-using DG.Tweening.Plugins.Core;
-using DG.Tweening.Core.Enums;
 
 public class GachaManager : MonoBehaviour
 {
@@ -174,7 +169,7 @@ public class GachaManager : MonoBehaviour
         // These checks only ever disable buttons. Nothing in this class turns them back on while
         // the scene stays loaded.
         int coin = PlayerPrefs.GetInt("coin", 100);
-        if (coin < 10)
+        if (coin < GACHA_COIN_NUM)
         {
             startButton.GetComponent<Button>().interactable = false;
         }
@@ -235,7 +230,7 @@ public class GachaManager : MonoBehaviour
 
         // A single draw needs at least 10 coins. These are spent in GachaStart, not here.
         int coin = PlayerPrefs.GetInt("coin", 100);
-        if (coin < 10)
+        if (coin < GACHA_COIN_NUM)
         {
             return;
         }
@@ -460,7 +455,7 @@ public class GachaManager : MonoBehaviour
                 {
                     newPlayerModel.delay = mergePlayerModel.delay;
                 }
-                newPlayerModel.delay = newPlayerModel.delay + (-1);
+                newPlayerModel.delay = newPlayerModel.delay - 1;
 
                 if (newPlayerModel.delay < MaxParamModel.getMaxDelay(newPlayerModel.rare, newPlayerModel.charType))
                 {
@@ -538,7 +533,7 @@ public class GachaManager : MonoBehaviour
                     {
                         newPlayerModel.bornCount = mergePlayerModel.bornCount;
                     }
-                    newPlayerModel.bornCount = newPlayerModel.bornCount + (-1);
+                    newPlayerModel.bornCount = newPlayerModel.bornCount - 1;
 
                     if (newPlayerModel.bornCount < MaxParamModel.getMaxBornCount(newPlayerModel.rare))
                     {
@@ -626,7 +621,7 @@ public class GachaManager : MonoBehaviour
         PlayerPrefs.SetInt("coin", coin - GACHA_COIN_NUM);
         for (int i = 0; i < GACHA_COIN_NUM; i++)
         {
-            GameObject obj = (GameObject)Instantiate(CoinPrefab, Coin.transform.position, Quaternion.identity);
+            GameObject obj = Instantiate(CoinPrefab, Coin.transform.position, Quaternion.identity);
             obj.transform.SetParent(Coin.transform, false);
             obj.transform.position = Coin.transform.position;
             var seq = DOTween.Sequence();
@@ -996,7 +991,7 @@ public class GachaManager : MonoBehaviour
         if (is10Renzoku)
         {
             //Coinを消費する
-            GameObject obj = (GameObject)Instantiate(CoinPrefab, Coin.transform.position, Quaternion.identity);
+            GameObject obj = Instantiate(CoinPrefab, Coin.transform.position, Quaternion.identity);
             obj.transform.SetParent(Coin.transform, false);
             obj.transform.position = Coin.transform.position;
             var seq = DOTween.Sequence();
@@ -1068,7 +1063,7 @@ public class GachaManager : MonoBehaviour
             float positionY = positionObj.transform.position.y;
             //カードを生成
             //位置は現在の位置
-            GameObject cardObject = (GameObject)Instantiate(GachaRenzokuCardPrefab, Vector3.zero, Quaternion.identity);
+            GameObject cardObject = Instantiate(GachaRenzokuCardPrefab, Vector3.zero, Quaternion.identity);
             cardObject.transform.SetParent(MainCanvas.transform, false);
             cardObject.transform.position = new Vector3(positionX, positionY, 0);
 
@@ -1317,7 +1312,7 @@ public class GachaManager : MonoBehaviour
                     {
                         rNewPlayerModel.delay = mergePlayerModel.delay;
                     }
-                    rNewPlayerModel.delay = rNewPlayerModel.delay + (-1);
+                    rNewPlayerModel.delay = rNewPlayerModel.delay - 1;
 
                     if (rNewPlayerModel.delay < MaxParamModel.getMaxDelay(rNewPlayerModel.rare, rNewPlayerModel.charType))
                     {
@@ -1389,7 +1384,7 @@ public class GachaManager : MonoBehaviour
                         {
                             rNewPlayerModel.bornCount = mergePlayerModel.bornCount;
                         }
-                        rNewPlayerModel.bornCount = rNewPlayerModel.bornCount + (-1);
+                        rNewPlayerModel.bornCount = rNewPlayerModel.bornCount - 1;
 
                         if (rNewPlayerModel.bornCount < MaxParamModel.getMaxBornCount(rNewPlayerModel.rare))
                         {
@@ -1641,7 +1636,7 @@ public class GachaManager : MonoBehaviour
         // The loading image is moved into view before the scene switch, so it covers the screen
         // while loading.
         this.LoadImage.GetComponent<LoadImage>().MoveCenterLoadImage();
-        UnityEngine.SceneManagement.SceneManager.LoadScene("ShopScene");
+        SceneManager.LoadScene("ShopScene");
     }
 
     public void PushAlertShareDialog()

@@ -18,11 +18,11 @@ public class ZukanManager : MonoBehaviour
         //音楽
         SoundManager.Instance.PlayHomeBGM();
 
-        string[,] e1 = GachaChar.rare1;
-        string[,] e2 = GachaChar.rare2;
-        string[,] e3 = GachaChar.rare3;
-        string[,] e4 = GachaChar.rare4;
-        string[,] e5 = GachaChar.rare5;
+        string[,] rare1 = GachaChar.rare1;
+        string[,] rare2 = GachaChar.rare2;
+        string[,] rare3 = GachaChar.rare3;
+        string[,] rare4 = GachaChar.rare4;
+        string[,] rare5 = GachaChar.rare5;
 
         // Owned state comes from the saved list under "GetCharNo". It is compared as exact strings
         // with column 0 of each table, so "1" and "01" do not match.
@@ -32,16 +32,16 @@ public class ZukanManager : MonoBehaviour
         // saved numbers raise it. For example, 12 saved entries against tables of 10+8+6+4+2 rows
         // shows "12 / 30".
         GetNoText.GetComponent<Text>().text
-            = getCharNo.Count + " / " + (e1.GetLength(0) + e2.GetLength(0) + e3.GetLength(0) + e4.GetLength(0) + e5.GetLength(0));
+            = getCharNo.Count + " / " + (rare1.GetLength(0) + rare2.GetLength(0) + rare3.GetLength(0) + rare4.GetLength(0) + rare5.GetLength(0));
 
-        for (int i = 0; i < e1.GetLength(0); i++)
+        for (int i = 0; i < rare1.GetLength(0); i++)
         {
-            string no = e1[i, 0];
-            string textData = e1[i, 1];
+            string no = rare1[i, 0];
+            string textData = rare1[i, 1];
             // The record needs at least five comma fields or a later index throws. A comma inside
             // the detail text shifts the type and sprite fields.
-            string name = textData.Split(',')[0];
-            string charNo = textData.Split(',')[1];
+            string animator = textData.Split(',')[0];
+            string charName = textData.Split(',')[1];
             string type = textData.Split(',')[2];
             string detail = textData.Split(',')[3];
             string spriteName = textData.Split(',')[4];
@@ -50,7 +50,7 @@ public class ZukanManager : MonoBehaviour
 
             GameObject Obj;
 
-            Obj = Instantiate(ZukanNodePrefab) as GameObject;
+            Obj = Instantiate(ZukanNodePrefab);
             Obj.SetActive(true);
             // Passing false keeps the prefab's local layout values instead of preserving its world
             // transform under the content parent.
@@ -85,7 +85,7 @@ public class ZukanManager : MonoBehaviour
                     // owned. Otherwise it keeps the prefab's text.
                     if (isGet)
                     {
-                        childObj.GetComponent<Text>().text = charNo;
+                        childObj.GetComponent<Text>().text = charName;
                     }
                     childObj.SetActive(true);
                 }
@@ -122,12 +122,12 @@ public class ZukanManager : MonoBehaviour
 
         // Same steps as the tier 1 loop, only with two stars. Entries appear in tier order, then
         // row order, because that is the order they are instantiated.
-        for (int i = 0; i < e2.GetLength(0); i++)
+        for (int i = 0; i < rare2.GetLength(0); i++)
         {
-            string no = e2[i, 0];
-            string textData = e2[i, 1];
-            string name = textData.Split(',')[0];
-            string charNo = textData.Split(',')[1];
+            string no = rare2[i, 0];
+            string textData = rare2[i, 1];
+            string animator = textData.Split(',')[0];
+            string charName = textData.Split(',')[1];
             string type = textData.Split(',')[2];
             string detail = textData.Split(',')[3];
             string spriteName = textData.Split(',')[4];
@@ -136,7 +136,7 @@ public class ZukanManager : MonoBehaviour
 
             GameObject Obj;
 
-            Obj = Instantiate(ZukanNodePrefab) as GameObject;
+            Obj = Instantiate(ZukanNodePrefab);
             Obj.SetActive(true);
             Obj.transform.SetParent(ZukanContent.transform, false);
             Transform Parentform = Obj.transform;
@@ -158,7 +158,7 @@ public class ZukanManager : MonoBehaviour
                 {
                     if (isGet)
                     {
-                        childObj.GetComponent<Text>().text = charNo;
+                        childObj.GetComponent<Text>().text = charName;
                     }
                     childObj.SetActive(true);
                 }
@@ -188,12 +188,12 @@ public class ZukanManager : MonoBehaviour
         }
 
         // Same steps as the tier 1 loop, with three stars.
-        for (int i = 0; i < e3.GetLength(0); i++)
+        for (int i = 0; i < rare3.GetLength(0); i++)
         {
-            string no = e3[i, 0];
-            string textData = e3[i, 1];
-            string name = textData.Split(',')[0];
-            string charNo = textData.Split(',')[1];
+            string no = rare3[i, 0];
+            string textData = rare3[i, 1];
+            string animator = textData.Split(',')[0];
+            string charName = textData.Split(',')[1];
             string type = textData.Split(',')[2];
             string detail = textData.Split(',')[3];
             string spriteName = textData.Split(',')[4];
@@ -202,7 +202,7 @@ public class ZukanManager : MonoBehaviour
 
             GameObject Obj;
 
-            Obj = Instantiate(ZukanNodePrefab) as GameObject;
+            Obj = Instantiate(ZukanNodePrefab);
             Obj.SetActive(true);
             Obj.transform.SetParent(ZukanContent.transform, false);
             Transform Parentform = Obj.transform;
@@ -224,7 +224,7 @@ public class ZukanManager : MonoBehaviour
                 {
                     if (isGet)
                     {
-                        childObj.GetComponent<Text>().text = charNo;
+                        childObj.GetComponent<Text>().text = charName;
                     }
                     childObj.SetActive(true);
                 }
@@ -254,12 +254,12 @@ public class ZukanManager : MonoBehaviour
         }
 
         // Same steps as the tier 1 loop, with four stars.
-        for (int i = 0; i < e4.GetLength(0); i++)
+        for (int i = 0; i < rare4.GetLength(0); i++)
         {
-            string no = e4[i, 0];
-            string textData = e4[i, 1];
-            string name = textData.Split(',')[0];
-            string charNo = textData.Split(',')[1];
+            string no = rare4[i, 0];
+            string textData = rare4[i, 1];
+            string animator = textData.Split(',')[0];
+            string charName = textData.Split(',')[1];
             string type = textData.Split(',')[2];
             string detail = textData.Split(',')[3];
             string spriteName = textData.Split(',')[4];
@@ -268,7 +268,7 @@ public class ZukanManager : MonoBehaviour
 
             GameObject Obj;
 
-            Obj = Instantiate(ZukanNodePrefab) as GameObject;
+            Obj = Instantiate(ZukanNodePrefab);
             Obj.SetActive(true);
             Obj.transform.SetParent(ZukanContent.transform, false);
             Transform Parentform = Obj.transform;
@@ -290,7 +290,7 @@ public class ZukanManager : MonoBehaviour
                 {
                     if (isGet)
                     {
-                        childObj.GetComponent<Text>().text = charNo;
+                        childObj.GetComponent<Text>().text = charName;
                     }
                     childObj.SetActive(true);
                 }
@@ -320,12 +320,12 @@ public class ZukanManager : MonoBehaviour
         }
 
         // Same steps as the tier 1 loop, with five stars.
-        for (int i = 0; i < e5.GetLength(0); i++)
+        for (int i = 0; i < rare5.GetLength(0); i++)
         {
-            string no = e5[i, 0];
-            string textData = e5[i, 1];
-            string name = textData.Split(',')[0];
-            string charNo = textData.Split(',')[1];
+            string no = rare5[i, 0];
+            string textData = rare5[i, 1];
+            string animator = textData.Split(',')[0];
+            string charName = textData.Split(',')[1];
             string type = textData.Split(',')[2];
             string detail = textData.Split(',')[3];
             string spriteName = textData.Split(',')[4];
@@ -334,7 +334,7 @@ public class ZukanManager : MonoBehaviour
 
             GameObject Obj;
 
-            Obj = Instantiate(ZukanNodePrefab) as GameObject;
+            Obj = Instantiate(ZukanNodePrefab);
             Obj.SetActive(true);
             Obj.transform.SetParent(ZukanContent.transform, false);
             Transform Parentform = Obj.transform;
@@ -356,7 +356,7 @@ public class ZukanManager : MonoBehaviour
                 {
                     if (isGet)
                     {
-                        childObj.GetComponent<Text>().text = charNo;
+                        childObj.GetComponent<Text>().text = charName;
                     }
                     childObj.SetActive(true);
                 }
@@ -388,7 +388,7 @@ public class ZukanManager : MonoBehaviour
         // One more node is appended after every character, with its frame hidden and no data set.
         // It is not part of the total count.
         GameObject addObj;
-        addObj = Instantiate(ZukanNodePrefab) as GameObject;
+        addObj = Instantiate(ZukanNodePrefab);
         addObj.SetActive(true);
         addObj.transform.SetParent(ZukanContent.transform, false);
         // Find returns null if the prefab has no direct child named "FrameImage", and this line

@@ -233,8 +233,3 @@ namespace DG.Tweening
     }
 }
 
-namespace DG.Tweening.Core { internal static class Anchor { } }
-namespace DG.Tweening.Core.Enums { internal static class Anchor { } }
-namespace DG.Tweening.Plugins { internal static class Anchor { } }
-namespace DG.Tweening.Plugins.Options { internal static class Anchor { } }
-namespace DG.Tweening.Plugins.Core { internal static class Anchor { } }

@@ -110,11 +110,11 @@ public class RenzokuGachaCard : MonoBehaviour
     }
 
     //遅延処理
-    IEnumerator SetCanvas(GameObject gameObject)
+    IEnumerator SetCanvas(GameObject card)
     {
         // Sorting drops to 1 only after the 0.3 s tween, so the shrinking card stays drawn on top.
         yield return new WaitForSeconds(.3f);
-        gameObject.GetComponent<RenzokuGachaCard>().canvas.GetComponent<Canvas>().sortingOrder = 1;
+        card.GetComponent<RenzokuGachaCard>().canvas.GetComponent<Canvas>().sortingOrder = 1;
     }
 
 
