@@ -112,7 +112,7 @@ public class BattleSelectManager : MonoBehaviour {
     void LoadFrends(){
 
         ChangeButton.GetComponent<Button>().interactable = false;
-        new NCMBService().GetFrendsDataGetFrendsData(FrendDataButton1 , FrendDataButton2 , FrendDataButton3 , FrendDataButton4 , FrendDataButton5 , ChangeButton);
+        new NCMBService().GetFrendsData(FrendDataButton1 , FrendDataButton2 , FrendDataButton3 , FrendDataButton4 , FrendDataButton5 , ChangeButton);
     }
 
     /// <summary>
@@ -155,7 +155,7 @@ public class BattleSelectManager : MonoBehaviour {
         //フレンド選択画面リロードボタン
         SoundManager.Instance.PlayButtonSE();
         ChangeButton.GetComponent<Button>().interactable = false;
-        new NCMBService().GetFrendsDataGetFrendsData(FrendDataButton1 , FrendDataButton2 , FrendDataButton3 , FrendDataButton4 , FrendDataButton5 , ChangeButton);
+        new NCMBService().GetFrendsData(FrendDataButton1 , FrendDataButton2 , FrendDataButton3 , FrendDataButton4 , FrendDataButton5 , ChangeButton);
     }
 
     public void OpenEndressBattleBoardButton(){

@@ -163,7 +163,7 @@ public class NCMBService
     /// VSフレンズのプレイヤーデータをダウンロード
     /// フィルタリング判定も行っている
     /// </summary>
-    public void GetFrendsDataGetFrendsData(GameObject frendData1, GameObject frendData2, GameObject frendData3, GameObject frendData4, GameObject frendData5, GameObject changeButton)
+    public void GetFrendsData(GameObject frendData1, GameObject frendData2, GameObject frendData3, GameObject frendData4, GameObject frendData5, GameObject changeButton)
     {
         if (!CommonUtils.CheckNetWork())
         {

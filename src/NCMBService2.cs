@@ -3,7 +3,6 @@ using UnityEngine;
 using NCMB;
 using UnityEngine.UI;
 using System;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Uploads the local player record and its team to the NCMB "PlayerData" and "TeamData" classes,
@@ -50,7 +49,7 @@ public class NCMBService2
 
     /// <summary>
     /// Copies the locally saved "playerData" onto the NCMB object. Field names must match the keys
-    /// read back in GetFrendsDataGetFrendsData, or those reads fail for other players.
+    /// read back in GetFrendsData, or those reads fail for other players.
     /// </summary>
     private void SavePlayerData(NCMBObject playerDataClass)
     {
@@ -238,7 +237,7 @@ public class NCMBService2
     /// Picks up to four other players at random and writes each into one of the four panel objects.
     /// Panels are filled in the order the team queries return, not in shuffle order.
     /// </summary>
-    public void GetFrendsDataGetFrendsData(GameObject frendData1, GameObject frendData2, GameObject frendData3, GameObject frendData4)
+    public void GetFrendsData(GameObject frendData1, GameObject frendData2, GameObject frendData3, GameObject frendData4)
     {
         // Captured by every query callback. It counts filled panels and picks the next one.
         int setObject = 0;
