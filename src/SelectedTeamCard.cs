@@ -20,40 +20,40 @@ public class SelectedTeamCard : MonoBehaviour
     public void OnPointerDown(PointerEventData eventData)
     {
         // Reloaded from the save on every tap, so the lookup sees the last saved list.
-        GetPlayerList List = ES2.Load<GetPlayerList>("getPlayerList");
+        GetPlayerList list = ES2.Load<GetPlayerList>("getPlayerList");
 
         PlayerParamModel SelectPlayer = null;
 
         // The first entry whose uniquId equals CharId wins; if none matches, null is passed to
         // ViewSelectPlayer.
-        foreach (PlayerParamModel i in List.getPlayerList)
+        foreach (PlayerParamModel param in list.getPlayerList)
         {
-            if (i.uniquId == CharId)
+            if (param.uniquId == CharId)
             {
-                SelectPlayer = i;
+                SelectPlayer = param;
                 break;
             }
         }
 
-        GameObject Work = GameObject.Find("TeamEditManager");
-        Work.GetComponent<TeamEditManager>().ViewSelectPlayer(SelectPlayer);
-        Work.GetComponent<TeamEditManager>().ViewSelectChar();
+        GameObject teamEditManager = GameObject.Find("TeamEditManager");
+        teamEditManager.GetComponent<TeamEditManager>().ViewSelectPlayer(SelectPlayer);
+        teamEditManager.GetComponent<TeamEditManager>().ViewSelectChar();
 
-        GameObject Work2 = GameObject.Find("EasySelectOut2");
+        GameObject easyTeamOut2 = GameObject.Find("EasySelectOut2");
         // Places the highlight marker on this card by copying its world position.
-        Work2.transform.position = this.transform.position;
+        easyTeamOut2.transform.position = this.transform.position;
 
-        GameObject In = GameObject.Find("EasySelectIn");
-        GameObject Out = GameObject.Find("EasySelectOut");
-        if (Work.GetComponent<TeamEditManager>().ChangeEasyTeamButton())
+        GameObject easyTeamIn = GameObject.Find("EasySelectIn");
+        GameObject easyTeamOut = GameObject.Find("EasySelectOut");
+        if (teamEditManager.GetComponent<TeamEditManager>().ChangeEasyTeamButton())
         {
-            Out.transform.position = new Vector3(300, 0, 0);
-            In.transform.position = new Vector3(300, 0, 0);
+            easyTeamOut.transform.position = new Vector3(300, 0, 0);
+            easyTeamIn.transform.position = new Vector3(300, 0, 0);
         }
         else
         {
-            Out.transform.position = new Vector3(300, 0, 0);
-            In.transform.position = new Vector3(300, 0, 0);
+            easyTeamOut.transform.position = new Vector3(300, 0, 0);
+            easyTeamIn.transform.position = new Vector3(300, 0, 0);
         }
 
     }

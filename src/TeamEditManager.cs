@@ -250,44 +250,44 @@ public class TeamEditManager : MonoBehaviour
     public void ViewSelectPlayer(PlayerParamModel playerParamModel)
     {
         // Fills the status panel and remembers this card as the target of add, remove and discard.
-        String strTmp = string.Empty;
-        String strTmp2 = string.Empty;
+        String statusText = string.Empty;
+        String star = string.Empty;
         for (int i = 0; i < playerParamModel.rare; i++){
-            strTmp2 += "★";
+            star += "★";
         }
         
         // Merged cards show their merge count after the name, e.g. "Name(+2)". Unmerged cards show
         // the name only.
         if(playerParamModel.MergeCount == 0)
         {
-            StatusNameText.GetComponent<Text>().text = strTmp2 + "\n";
+            StatusNameText.GetComponent<Text>().text = star + "\n";
             StatusNameText.GetComponent<Text>().text +=  playerParamModel.charName + "\n";    
         }else
         {
-            StatusNameText.GetComponent<Text>().text = strTmp2 + "\n";
+            StatusNameText.GetComponent<Text>().text = star + "\n";
             StatusNameText.GetComponent<Text>().text += playerParamModel.charName + "(+" + playerParamModel.MergeCount + ")\n";  
         
         }
 
 
         
-        strTmp += "HP：" + playerParamModel.life + "\n";
-        strTmp += "攻撃力：" + playerParamModel.atk + "\n";
-        strTmp += "防御力：" + playerParamModel.def + "\n";
-        strTmp += "移動速度：" + playerParamModel.speed + "\n";
-        strTmp += "攻撃間隔：" + playerParamModel.delay + "\n";
-        strTmp += "攻撃範囲：" + playerParamModel.atkRange + "\n";
-        strTmp += "回復力：" + playerParamModel.recoveryPoint + "\n";
-        strTmp += "魔法追尾：" + playerParamModel.homing + "\n";
-        strTmp += "人数：" + playerParamModel.num + "\n";
+        statusText += "HP：" + playerParamModel.life + "\n";
+        statusText += "攻撃力：" + playerParamModel.atk + "\n";
+        statusText += "防御力：" + playerParamModel.def + "\n";
+        statusText += "移動速度：" + playerParamModel.speed + "\n";
+        statusText += "攻撃間隔：" + playerParamModel.delay + "\n";
+        statusText += "攻撃範囲：" + playerParamModel.atkRange + "\n";
+        statusText += "回復力：" + playerParamModel.recoveryPoint + "\n";
+        statusText += "魔法追尾：" + playerParamModel.homing + "\n";
+        statusText += "人数：" + playerParamModel.num + "\n";
         
         // Only charType 3 has a hatch time, so that line appears only for that type.
         if(playerParamModel.charType == 3)
         {
-            strTmp += "孵化時間：" + playerParamModel.bornCount + "\n";
+            statusText += "孵化時間：" + playerParamModel.bornCount + "\n";
         }
 
-        StatusText.GetComponent<Text>().text = strTmp;
+        StatusText.GetComponent<Text>().text = statusText;
 
         string spriteName = playerParamModel.spriteName.Substring(0,playerParamModel.spriteName.LastIndexOf('_'));
         Sprite[] charListTexture = Resources.LoadAll<Sprite>("Sprites/" + spriteName);
@@ -496,8 +496,8 @@ public class TeamEditManager : MonoBehaviour
         // team.
         if(selectUnitNoVal == 3)
         {
-            NCMBService NCMB = new NCMBService();
-            NCMB.VSPlayerSave();    
+            NCMBService ncmbService = new NCMBService();
+            ncmbService.VSPlayerSave();    
         }
 
         // ゲームオブジェクトの中身を探し、あったらマークを入れる
@@ -544,15 +544,15 @@ public class TeamEditManager : MonoBehaviour
         }else{
             playerList = selectedPlayerListDate.unit3SelectedPlayerList;
         }
-        PlayerParamModel playerList2 = new PlayerParamModel();
+        PlayerParamModel removePlayer = new PlayerParamModel();
 
         foreach(PlayerParamModel item in playerList){
             if(item.uniquId == StatusSelectCharParamModel.uniquId){
-                playerList2 = item;
+                removePlayer = item;
                 break;
             }
         }
-        playerList.Remove(playerList2);
+        playerList.Remove(removePlayer);
 
         ES2.Save(selectedPlayerListDate, "selectedPlayerList");
         // 表示をすべて消す
@@ -567,8 +567,8 @@ public class TeamEditManager : MonoBehaviour
         // Saving to the server happens after the redraw and only for the versus unit.
         if(UnitNo == 3)
         {
-            NCMBService NCMB = new NCMBService();
-            NCMB.VSPlayerSave();   
+            NCMBService ncmbService = new NCMBService();
+            ncmbService.VSPlayerSave();   
         }    
         // ゲームオブジェクトの中身を探し、あったらマークを入れる
         GameObject[] selectCardList = GameObject.FindGameObjectsWithTag("SelectCard");
@@ -699,8 +699,8 @@ public class TeamEditManager : MonoBehaviour
         // Emptying the versus unit is also sent to the server, as the other unit 3 edits are.
         if(selectUnitNoVal == 3)
         {
-            NCMBService NCMB = new NCMBService();
-            NCMB.VSPlayerSave();
+            NCMBService ncmbService = new NCMBService();
+            ncmbService.VSPlayerSave();
         }
         //エフェクトを動かす
         EasyTeamIn.transform.SetParent(this.gameObject.transform); 
@@ -942,7 +942,7 @@ public class TeamEditManager : MonoBehaviour
     /// </summary>
     public bool ChangeEasyTeamButton()
     {
-        bool inMpc = false;
+        bool inTeam = false;
         SelectedPlayerList selectedPlayerListDate = ES2.Load<SelectedPlayerList>("selectedPlayerList");
         List<PlayerParamModel> playerList;
         if(selectUnitNoVal == 1){
@@ -957,12 +957,12 @@ public class TeamEditManager : MonoBehaviour
         }
         foreach(PlayerParamModel player in playerList){
         if(player.uniquId == StatusSelectCharParamModel.uniquId){
-                inMpc = true;
+                inTeam = true;
                 break;
             }
         }
 
-        return inMpc;
+        return inTeam;
     }
     /// <summary>
     /// 削除の説明ダイアログを閉じる
