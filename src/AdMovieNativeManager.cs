@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using NendUnityPlugin.AD.Movie;
-
 /// <summary>
 /// Shows a native video ad placed over the NativeArea UI element and retries failed loads a few
 /// times.

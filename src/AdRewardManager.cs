@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using NendUnityPlugin.AD.Movie;
-using NendUnityPlugin.AD.Movie.Mediation;
-using NendUnityPlugin.AD.Movie.Mediation.Common;
-
 using System.Collections.Generic;
 using UnityEngine.UI;
 

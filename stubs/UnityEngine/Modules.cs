@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.SceneManagement, UnityEngine.EventSystems, UnityEngine.Analytics and
-// UnityEngine.Networking: scene loads at the end of the frame, pointer data, analytics events
-// printed.
+// Stand-in for UnityEngine.SceneManagement, UnityEngine.EventSystems and UnityEngine.Analytics:
+// scene loads at the end of the frame, pointer data, analytics events printed.
 using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
@@ -57,9 +56,4 @@ namespace UnityEngine.Analytics
             return AnalyticsResult.Ok;
         }
     }
-}
-
-namespace UnityEngine.Networking
-{
-    internal static class Anchor { }
 }
