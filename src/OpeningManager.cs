@@ -164,14 +164,14 @@ public class OpeningManager : MonoBehaviour
         ES2.Save<GetPlayerList>(getPlayerListParam, "getPlayerList");
 
 
-        List<string> NCMBTeamDataObjIdList = new List<string>();
-        NCMBTeamDataObjIdList.Add("3");
+        List<string> defaultCharNo = new List<string>();
+        defaultCharNo.Add("3");
         // This saves ["3"] over the empty "GetCharNo" list saved above. "3" matches the default
         // unit's uniquId.
-        ES2.Save<string>(NCMBTeamDataObjIdList, "GetCharNo");
+        ES2.Save<string>(defaultCharNo, "GetCharNo");
 
-        NCMBService NCMBService = new NCMBService();
-        NCMBService.VSPlayerSave();
+        NCMBService ncmbService = new NCMBService();
+        ncmbService.VSPlayerSave();
 
         MainManager.simulateUnitNo = 0;
         MainManager.StageNo = 1;

@@ -17,7 +17,7 @@ public class SettingsScene : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        SoundManager.Instance.PlayBGM(2);
+        SoundManager.Instance.PlayHomeBGM();
     }
 
     // Update is called once per frame
@@ -42,8 +42,6 @@ public class SettingsScene : MonoBehaviour
 
         var playerData = ES2.Load<PlayerParamModel>("playerData");
 
-        GameObject charNameInputFieldText = GameObject.Find("NameInputFieldText");
-        GameObject commentInputFieldText = GameObject.Find("CommentInputFieldText");
         var charNameInputField = GameObject.Find("NameInputField");
         charNameInputField.GetComponent<InputField>().text = playerData.charName;
         var commentInputField = GameObject.Find("CommentInputField");
@@ -56,7 +54,7 @@ public class SettingsScene : MonoBehaviour
         GameObject charNameInputFieldText = GameObject.Find("NameInputFieldText");
         GameObject commentInputFieldText = GameObject.Find("CommentInputFieldText");
         string charNameMsg = charNameInputFieldText.GetComponent<Text>().text;
-        string commentMsg = commentInputFieldText.GetComponent<Text>().text; ;
+        string commentMsg = commentInputFieldText.GetComponent<Text>().text;
 
         if (charNameMsg == string.Empty || commentMsg == string.Empty)
         {
